@@ -1,0 +1,65 @@
+using UnityEngine;
+
+/// <summary>
+/// Calls a Java plugin through JNI to write image bytes to the device gallery.
+/// </summary>
+public class AndroidBridge {
+
+	private AndroidJavaObject toastExample = null;
+	private AndroidJavaObject activityContext ;
+
+	public void SaveToGallery (byte[] bytes) {
+
+
+
+
+		if(toastExample == null){
+
+			try{
+
+				using (AndroidJavaClass plugin = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+				{
+					
+					// The current activity is handed to the plugin as its context before any
+					// write.
+					activityContext = plugin.GetStatic<AndroidJavaObject>("currentActivity");
+					Debug.Log("activity context recieved");
+				}
+
+				using (AndroidJavaClass pluginClass = new AndroidJavaClass ("com.evlerix.matchthree.MyExampleBridge"))
+				{
+					Debug.Log("pluginClass created");
+					if (pluginClass != null) {
+						
+						
+						Debug.Log("Checkpoint 1");
+						toastExample = pluginClass.CallStatic<AndroidJavaObject> ("GetInstance");
+						
+						
+						Debug.Log("Checkpoint 2");
+						toastExample.Call ("SetContext", activityContext);
+						
+						Debug.Log("Checkpoint 3");
+						// The write is posted to the activity's UI thread, so it can run after
+						// SaveToGallery returns.
+						activityContext.Call ("runOnUiThread", new AndroidJavaRunnable (() => {
+							
+							Debug.Log("Checkpoint 4");	
+							toastExample.Call("WriteImageToGallery",bytes);
+							Debug.Log("Checkpoint 5");
+						}));
+					}
+				}
+			}catch(UnityException e){
+				
+				Debug.Log ("Error"+e.Message);
+			}
+		}
+
+
+		
+		
+		
+		
+	}
+}

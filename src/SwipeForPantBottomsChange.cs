@@ -1,0 +1,138 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Trousers slot, with the same drag-to-pick rules.
+/// </summary>
+public class SwipeForPantBottomsChange : MonoBehaviour {
+
+	public static SwipeForPantBottomsChange Instance;
+	
+	private Transform LeftDress;
+	private Transform RightDress;
+
+	
+	private Transform LeftDressItem;
+	private Transform RightDressItem;
+	private float minClampX = -2.8f;
+	private float maxClampX = 2.8f;
+	private float minSwipeThreshhold = 0.8f;
+	
+	Vector3 startPosition = Vector3.zero;
+	Vector3 offset = Vector3.zero;
+
+	void OnDestroy() {
+		
+		LeftDress = null;
+		RightDress = null;
+		
+		LeftDressItem = null;
+		RightDressItem = null;
+		
+		Instance = null;
+	}
+	
+	void Awake () 
+	{
+		
+		//do init
+		Instance = this;
+		
+	}
+	void Start () {
+		// Any device type other than the enum default narrows the drag range to ±2.2 and lowers
+		// the threshold to 0.6.
+		if(Helper.Device != default(Helper.DeviceType))
+		{
+			minClampX = -2.2f;
+			maxClampX = 2.2f;
+			minSwipeThreshhold = 0.6f;
+		}
+
+		// Found in Start; UpdateDresses must run later.
+		LeftDress 	= transform.FindChild("LeftDress");
+		RightDress 	= transform.FindChild("RightDress");
+	}
+	
+	void OnMouseDown()
+	{
+		startPosition = this.transform.localPosition;
+		Vector3 pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+		
+		pos.z = transform.position.z;
+		pos.y = transform.position.y;
+		
+		offset = pos - transform.position;
+	}
+	
+	void OnMouseUp()
+	{
+		
+		if (minSwipeThreshhold < Mathf.Abs(transform.position.x))
+		{
+			if(transform.position.x > 0)
+			{
+				// A positive x means a drag to the right, which picks the left item.
+				DollManager.Instance.ChangeLeftPantBottomDress(LeftDressItem);
+			}
+			else
+			{
+				DollManager.Instance.ChangeRightPantBottomDress(RightDressItem);
+			}
+		}
+		else
+		{
+			LeftDressItem.gameObject.SetActive(false);
+			RightDressItem.gameObject.SetActive(false);
+		}
+		
+		transform.localPosition = startPosition;
+		
+	}
+	
+	void OnMouseDrag()
+	{
+		// GetTouch(0) throws without an active touch; drags over UI are ignored.
+		if(!UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId))
+		{
+			Vector3 pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			pos.z = transform.position.z;
+			pos.y = transform.position.y;
+			pos -= offset;
+			pos.x  = Mathf.Clamp(pos.x, minClampX, maxClampX);
+			transform.position = pos;			
+
+			// Previews appear past 0.2 units of travel.
+			if(Mathf.Abs(transform.position.x) > 0.2f)
+			{
+				LeftDressItem.gameObject.SetActive(true);
+				RightDressItem.gameObject.SetActive(true);
+			}
+		}
+	}
+	
+	/// <summary>
+	/// Waits a frame so Destroy completes before reparenting.
+	/// </summary>
+	public IEnumerator UpdateDresses(Transform leftTransform, Transform rightTransform)
+	{
+		if(LeftDress.childCount > 0)
+		{
+			Destroy(LeftDress.GetChild(0).gameObject);
+		}
+		if(RightDress.childCount > 0)
+		{
+			Destroy(RightDress.GetChild(0).gameObject);
+		}
+		yield return null;
+
+		leftTransform.SetParent(LeftDress);
+		leftTransform.localPosition = Vector3.zero;
+		
+		rightTransform.SetParent(RightDress);
+		rightTransform.localPosition = Vector3.zero;
+		
+		LeftDressItem = leftTransform;
+		RightDressItem = rightTransform;
+	}
+}
