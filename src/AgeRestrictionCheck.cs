@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 using ChartboostSDK;
 /// <summary>

@@ -1,10 +1,8 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Helpers;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using SmartUsage;
 /// <summary>
 /// Design-studio screen that shows one dress on the silhouette, applies fabric, colour,
 /// embellishment and swatch edits, records them for undo and builds saved copies.

@@ -42,7 +42,7 @@ public class SwipeForPantBottomsChange : MonoBehaviour {
 	void Start () {
 		// Any device type other than the enum default narrows the drag range to ±2.2 and lowers
 		// the threshold to 0.6.
-		if(Helper.Device != default(Helper.DeviceType))
+		if(Helper.Device != default(DeviceResolutionTypes))
 		{
 			minClampX = -2.2f;
 			maxClampX = 2.2f;
