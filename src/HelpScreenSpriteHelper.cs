@@ -82,6 +82,8 @@ public class HelpScreenSpriteHelper : MonoBehaviour
             else
                 buttons[i].sprite = SelectedSprite;
         }
+        // Marks the page on the world-space buttons too, where next and previous read it.
+        SetSelectedButton.Instance.SetSelection(id);
 
 
         // Calls LoadScreens again; for the page already loaded, frames are not reloaded.

@@ -34,9 +34,6 @@ public class SetSelectedButton : MonoBehaviour {
         helpText = null;
     }
 
-    /// <summary>
-    /// Captions are never added here, so helpText stays empty and indexing it throws.
-    /// </summary>
     void Start () {
         Instance = this;
 	}
@@ -44,11 +41,10 @@ public class SetSelectedButton : MonoBehaviour {
     public void SetSelection(int id)
     {
 
-        Upsight.instance.HelpScreenEvents(id + 1);
         // The name prefix here is "pagein" with a lower-case i, unlike the UI version.
         string tempGameObject = "pagein" + id;
         Title.sprite = TitleSprites[id - 1];
-        infoText.text = helpText[id - 1];
+        infoText.text = HelpScreenSpriteHelper.Instance.infoText.text;
         for (int i = 0; i < buttons.Length; i++)
         {
             if (!tempGameObject.Equals(buttons[i].name))

@@ -1,0 +1,51 @@
+// The game runs once per test process, as on a device: its statics live as long as the process, so
+// every test runs in the one "Game" collection, one after another.
+using System;
+using System.IO;
+using Example;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+	[CollectionDefinition("Game")]
+	public class GameCollection : ICollectionFixture<Game> { }
+
+	public class Game
+	{
+		public static readonly string Data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+
+		public Game()
+		{
+			Scenes.Start(720, 1280, Data, SystemLanguage.English);
+		}
+
+		/// <summary>
+		/// Starts the player again on a screen of that size, from the first scene.
+		/// </summary>
+		public static void Restart(int width, int height)
+		{
+			Scenes.Start(width, height, Data, SystemLanguage.English);
+		}
+
+		/// <summary>
+		/// Runs frames until the scene of that name has loaded, for at most the given seconds.
+		/// </summary>
+		public static bool RunUntilScene(string name, float seconds = 10f)
+		{
+			for (int i = 0; i < seconds * 30 && Application.loadedLevelName != name; i++) Engine.RunFrame();
+			return Application.loadedLevelName == name;
+		}
+
+		/// <summary>
+		/// Runs frames until the condition holds, for at most the given seconds.
+		/// </summary>
+		public static bool RunUntil(Func<bool> condition, float seconds = 10f)
+		{
+			for (int i = 0; i < seconds * 30 && !condition(); i++) Engine.RunFrame();
+			return condition();
+		}
+	}
+}
