@@ -40,6 +40,25 @@ namespace Tests
 		}
 
 		/// <summary>
+		/// What the action prints: the game's logs and the stand-ins' lines.
+		/// </summary>
+		public static string Output(Action action)
+		{
+			TextWriter old = Console.Out;
+			StringWriter writer = new StringWriter();
+			Console.SetOut(writer);
+			try
+			{
+				action();
+			}
+			finally
+			{
+				Console.SetOut(old);
+			}
+			return writer.ToString();
+		}
+
+		/// <summary>
 		/// Runs frames until the condition holds, for at most the given seconds.
 		/// </summary>
 		public static bool RunUntil(Func<bool> condition, float seconds = 10f)
