@@ -37,18 +37,19 @@ namespace Example
 		}
 
 		/// <summary>
-		/// A blank (white) placeholder sprite of the given size in pixels.
+		/// A blank (white) placeholder sprite of the given size in pixels, its pivot at the centre or
+		/// at the top left.
 		/// </summary>
-		public static UnityEngine.Sprite Blank(string name, int width = 100, int height = 100)
+		public static UnityEngine.Sprite Blank(string name, int width = 100, int height = 100, bool topLeft = false)
 		{
-			string key = name + ":" + width + "x" + height;
+			string key = name + ":" + width + "x" + height + topLeft;
 			UnityEngine.Sprite s;
 			if (!blanks.TryGetValue(key, out s))
 			{
 				Texture2D t = new Texture2D(width, height);
 				for (int i = 0; i < t.pixels.Length; i++) t.pixels[i] = Color.white;
 				t.name = name;
-				s = UnityEngine.Sprite.Create(t, new Rect(0, 0, width, height), new Vector2(0.5f, 0.5f));
+				s = UnityEngine.Sprite.Create(t, new Rect(0, 0, width, height), topLeft ? new Vector2(0, 1) : new Vector2(0.5f, 0.5f));
 				blanks[key] = s;
 			}
 			return s;

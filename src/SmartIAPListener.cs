@@ -474,7 +474,7 @@ public class SmartIAPListener : MonoBehaviour
 
         if (levelName.StartsWith("DesignStudio"))
         {
-            GameObject layoutObject = GameObject.Find("Layout");
+            GameObject layoutObject = CreateLayoutWithSprites.Instance.gameObject;
             if (layoutObject.activeInHierarchy)
                 layoutObject.transform.GetComponent<CreateLayoutWithSprites>().CreateLayout();
             PatternPanelAnimations.Instance.LoadXMLData();

@@ -692,6 +692,7 @@ namespace UnityEngine
 			if (source == null) throw new NotSupportedException("Instantiate of " + original.GetType().Name);
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			GameObject copy = CloneTree(source, map);
+			copy.name = source.name + "(Clone)";
 			copy.transform.localPos = source.transform.position;
 			copy.transform.localScl = source.transform.lossyScale;
 			foreach (KeyValuePair<object, object> pair in new List<KeyValuePair<object, object>>(map))
