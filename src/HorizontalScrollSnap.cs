@@ -210,6 +210,8 @@ public class HorizontalScrollSnap : MonoBehaviour
                 DistanceToCenter[0] = Mathf.Abs(centerObjToSnapTo.transform.position.x - lastchild.transform.position.x);
             }
             // Picks the child nearest the snap marker in world x. On a tie, the lowest index wins.
+            for (int i = 0; i < scrollpanel.childCount; i++)
+                DistanceToCenter[i] = Mathf.Abs(centerObjToSnapTo.transform.position.x - scrollpanel.GetChild(i).transform.position.x);
             float minDistanceToCenter = Mathf.Min(DistanceToCenter);
             for (int i = 0; i < DistanceToCenter.Length; i++)
             {
