@@ -88,10 +88,11 @@ public class BackButtonPress : MonoBehaviour {
 			}
 
 
-			// types is added last to the list, so it is pushed last and becomes the new top.
-			getList.Add(types);
+			// types is put first in the list, which is pushed from its end, so types becomes the new
+			// top and the others keep their order.
+			getList.Insert(0, types);
 			ScreenStack = new Stack();
-			for(int i =0 ; i < getList.Count ; i++)
+			for(int i = getList.Count-1 ; i >= 0 ; i--)
 			{
 				ScreenStack.Push(getList[i]);
 			}
