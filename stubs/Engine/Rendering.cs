@@ -271,6 +271,10 @@ namespace UnityEngine
 		public RenderTexture targetTexture;
 		float aspectOverride = -1f;
 
+		static readonly List<Camera> cameras = new List<Camera>();
+
+		internal override void OnAdded() { cameras.Add(this); }
+
 		/// <summary>
 		/// The active camera tagged MainCamera.
 		/// </summary>
@@ -278,11 +282,10 @@ namespace UnityEngine
 		{
 			get
 			{
-				foreach (GameObject go in Engine.Preorder(true))
+				cameras.RemoveAll(c => c.destroyed);
+				foreach (Camera c in cameras)
 				{
-					if (go.tag != "MainCamera") continue;
-					Camera c = go.GetComponent<Camera>();
-					if (c != null && c.enabled) return c;
+					if (c.enabled && c.gameObject.tag == "MainCamera" && c.gameObject.activeInHierarchy) return c;
 				}
 				return null;
 			}

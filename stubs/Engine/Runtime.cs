@@ -46,6 +46,7 @@ namespace UnityEngine
 		internal static bool inUIClick;
 		static bool inEndOfFrame;
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
+		static readonly List<MonoBehaviour> live = new List<MonoBehaviour>();
 		static readonly List<Object> pendingDestroy = new List<Object>();
 		static string pendingScene;
 		static readonly List<KeyValuePair<string, Action<string>>> builders = new List<KeyValuePair<string, Action<string>>>();
@@ -210,18 +211,18 @@ namespace UnityEngine
 			}
 		}
 
-		internal static List<MonoBehaviour> LiveBehaviours()
+		/// <summary>
+		/// The enabled behaviours of active objects, in the order they became so.
+		/// </summary>
+		internal static MonoBehaviour[] LiveBehaviours() { return live.ToArray(); }
+
+		static void SetLive(Component c, bool value)
 		{
-			List<MonoBehaviour> list = new List<MonoBehaviour>();
-			foreach (GameObject go in Preorder(true))
-			{
-				foreach (Component c in go.components)
-				{
-					MonoBehaviour b = c as MonoBehaviour;
-					if (b != null && b.live) list.Add(b);
-				}
-			}
-			return list;
+			c.live = value;
+			MonoBehaviour b = c as MonoBehaviour;
+			if (b == null) return;
+			if (value) live.Add(b);
+			else live.Remove(b);
 		}
 
 		/// <summary>
@@ -413,12 +414,12 @@ namespace UnityEngine
 			bool should = active && b.enabled && c.awoken;
 			if (should && !c.live)
 			{
-				c.live = true;
+				SetLive(c, true);
 				if (c is MonoBehaviour) Send(c, "OnEnable");
 			}
 			else if (!should && c.live)
 			{
-				c.live = false;
+				SetLive(c, false);
 				if (c is MonoBehaviour) Send(c, "OnDisable");
 			}
 		}
@@ -454,7 +455,7 @@ namespace UnityEngine
 				{
 					if (c.live)
 					{
-						c.live = false;
+						SetLive(c, false);
 						if (c is MonoBehaviour) Send(c, "OnDisable");
 					}
 				}
@@ -486,7 +487,7 @@ namespace UnityEngine
 			}
 			if (c.live)
 			{
-				c.live = false;
+				SetLive(c, false);
 				if (c is MonoBehaviour) Send(c, "OnDisable");
 			}
 			if (c.awoken && c is MonoBehaviour) Send(c, "OnDestroy");
