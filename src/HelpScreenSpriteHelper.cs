@@ -194,6 +194,9 @@ public class HelpScreenSpriteHelper : MonoBehaviour
 
     void OnDisable()
     {
+        // Closing stops the loading and playing coroutines, so the next opening loads page 1 anew.
+        Loaded = true;
+        loadedId = 0;
     }
 
 }

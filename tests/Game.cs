@@ -23,11 +23,18 @@ namespace Tests
 		}
 
 		/// <summary>
-		/// Starts the player again on a screen of that size, from the first scene.
+		/// Starts the player again on a screen of that size, from the first scene. The previous
+		/// start's BackButtonPress is kept across loads and has no guard against a second copy, so it
+		/// would answer the back key too: it is removed.
 		/// </summary>
 		public static void Restart(int width, int height)
 		{
 			Scenes.Start(width, height, Data, SystemLanguage.English);
+			foreach (GameObject root in Engine.roots.ToArray())
+			{
+				BackButtonPress back = root.GetComponent<BackButtonPress>();
+				if (back != null && back != BackButtonPress.Instance) UnityEngine.Object.Destroy(root);
+			}
 		}
 
 		/// <summary>

@@ -539,6 +539,7 @@ namespace UnityEngine
 			}
 			mouseTarget = null;
 			foreach (GameObject root in roots.ToArray()) Refresh(root);
+			ProcessDestroys();
 		}
 
 		internal static Transform FindTransform(string path, bool activeOnly)
