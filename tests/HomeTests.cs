@@ -262,6 +262,13 @@ namespace Tests
 
 			Session.Tap(Help + "/HelpClose");
 			Assert.False(Home.Active(Help));
+
+			// Closed while page 1 is still loading, help opens on page 1 again and plays it.
+			Session.Click("Canvas/Homepanel/HelpButton");
+			Session.Tap(Help + "/HelpClose");
+			Session.Click("Canvas/Homepanel/HelpButton");
+			frames = string.Empty;
+			Assert.True(Game.RunUntil(() => showing("HelpTitle1") && frames.Contains("Help11"), 1));
 		}
 
 		[Fact]
