@@ -79,26 +79,14 @@ namespace Example
 			Build.Button("FilterButton", filter.transform, () => filter.FilterDress(0), 0, 100);
 			string[] kinds = { "AllDress", "LongTops", "ShortTops", "LongBottoms", "ShortBottoms", "Accessories" };
 			UnityEngine.Events.UnityAction[] shows = { filter.ShowAllDresses, filter.ShowLongTops, filter.ShowShortTops, filter.ShowLongBottoms, filter.ShowShortBottoms, filter.ShowAccessories };
-			Image[] images = new Image[kinds.Length];
-			for (int i = 0; i < kinds.Length; i++) images[i] = Build.Button(kinds[i] + "Button", filter.transform, shows[i], -250 + 100 * i, 0).GetComponent<Image>();
-			filter.allDress = images[0];
-			filter.LongTops = images[1];
-			filter.ShortTops = images[2];
-			filter.LongBottoms = images[3];
-			filter.ShortBottoms = images[4];
-			filter.Accessories = images[5];
-			filter.AllDressActive = Build.Blank("AllDressActive");
-			filter.AllDressInactive = Build.Blank("AllDressInactive");
-			filter.LongTopsActive = Build.Blank("LongTopsActive");
-			filter.LongTopsInactive = Build.Blank("LongTopsInactive");
-			filter.ShortTopsActive = Build.Blank("ShortTopsActive");
-			filter.ShortTopsInactive = Build.Blank("ShortTopsInactive");
-			filter.LongBottomsActive = Build.Blank("LongBottomsActive");
-			filter.LongBottomsInactive = Build.Blank("LongBottomsInactive");
-			filter.ShortBottomsActive = Build.Blank("ShortBottomsActive");
-			filter.ShortBottomsInactive = Build.Blank("ShortBottomsInactive");
-			filter.AccessoriesActive = Build.Blank("AccessoriesActive");
-			filter.AccessoriesInactive = Build.Blank("AccessoriesInactive");
+			string[] imageFields = { "allDress", "LongTops", "ShortTops", "LongBottoms", "ShortBottoms", "Accessories" };
+			for (int i = 0; i < kinds.Length; i++)
+			{
+				Image image = Build.Button(kinds[i] + "Button", filter.transform, shows[i], -250 + 100 * i, 0).GetComponent<Image>();
+				typeof(FilterDresses).GetField(imageFields[i]).SetValue(filter, image);
+				typeof(FilterDresses).GetField(kinds[i] + "Active").SetValue(filter, Build.Blank(kinds[i] + "Active"));
+				typeof(FilterDresses).GetField(kinds[i] + "Inactive").SetValue(filter, Build.Blank(kinds[i] + "Inactive"));
+			}
 			GameObject topButtons = Build.Ui("TopButtonsPanel", layoutCanvas, 0, 550);
 			topButtons.AddComponent<Animator>();
 			TopBarButtonScript topBar = topButtons.AddComponent<TopBarButtonScript>();
