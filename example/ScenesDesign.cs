@@ -8,16 +8,22 @@ namespace Example
 	public static partial class Scenes
 	{
 		/// <summary>
+		/// A board cell in pixels: the board of at least 9 by 9 cells is larger than every device's
+		/// screen, as DragController's limits take it to be.
+		/// </summary>
+		const int Cell = 150;
+
+		/// <summary>
 		/// A closet box prefab of w by h cells: its pivot at the top left cell's corner, the design's
 		/// pieces under Dress, a lock, and a collider for the board's ray test.
 		/// </summary>
 		static GameObject BoxPrefab(string name, int w, int h)
 		{
-			GameObject box = Build.Sprite(name, null, Build.Blank(name, 100 * w, 100 * h, true)).gameObject;
+			GameObject box = Build.Sprite(name, null, Build.Blank(name, Cell * w, Cell * h, true)).gameObject;
 			box.AddComponent<BoxCollider2D>();
-			GameObject dress = Build.Obj("Dress", box.transform, w / 2f, -h / 2f, -0.1f);
+			GameObject dress = Build.Obj("Dress", box.transform, Cell * w / 200f, -Cell * h / 200f, -0.1f);
 			for (int i = 0; i < 3; i++) Build.Add<SpriteRenderer>("item" + i, dress.transform);
-			Build.Sprite("lockCloset", box.transform, Build.Blank("lockCloset", 40, 40), w / 2f, -h / 2f, -0.2f);
+			Build.Sprite("lockCloset", box.transform, Build.Blank("lockCloset", 40, 40), Cell * w / 200f, -Cell * h / 200f, -0.2f);
 			return Engine.MakePrefab(box);
 		}
 
@@ -35,8 +41,8 @@ namespace Example
 			Transform layoutCanvas = Build.Canvas("LayoutCanvas");
 			CreateLayoutWithSprites layout = Build.Obj("Layout", null).AddComponent<CreateLayoutWithSprites>();
 			layout.LoadingPanel = Build.Image("LoadingPanel", layoutCanvas, 0, 0, Build.Blank("Loading")).gameObject;
-			layout.Drawers1By1 = Engine.MakePrefab(Build.Sprite("Drawers1By1", null, Build.Blank("Drawer1By1", 100, 100, true)).gameObject);
-			layout.Drawers1By2 = Engine.MakePrefab(Build.Sprite("Drawers1By2", null, Build.Blank("Drawer1By2", 200, 100, true)).gameObject);
+			layout.Drawers1By1 = Engine.MakePrefab(Build.Sprite("Drawers1By1", null, Build.Blank("Drawer1By1", Cell, Cell, true)).gameObject);
+			layout.Drawers1By2 = Engine.MakePrefab(Build.Sprite("Drawers1By2", null, Build.Blank("Drawer1By2", 2 * Cell, Cell, true)).gameObject);
 			layout.Box1By1Mannlegs = BoxPrefab("Box1By1Mannlegs", 1, 1);
 			layout.Box2By1MannLegs = BoxPrefab("Box2By1MannLegs", 1, 2);
 			layout.Box2By1Hook = BoxPrefab("Box2By1Hook", 1, 2);
@@ -151,12 +157,15 @@ namespace Example
 		}
 
 		/// <summary>
-		/// UICanvas: the editing buttons, the colour, fabric and embellishment panels and the popups.
+		/// UICanvas with PatternPanelAnimations and the lock icons, awake from the start; its EditPanel
+		/// (the editing buttons, the colour, fabric and embellishment panels and the popups) shows while
+		/// a design is open.
 		/// </summary>
 		static void BuildEditing(LoadSelectedDressToSilo silo)
 		{
-			Transform ui = Build.Canvas("UICanvas");
-			PatternPanelAnimations patterns = ui.gameObject.AddComponent<PatternPanelAnimations>();
+			Transform canvas = Build.Canvas("UICanvas");
+			PatternPanelAnimations patterns = canvas.gameObject.AddComponent<PatternPanelAnimations>();
+			Transform ui = Build.Ui("EditPanel", canvas, 0, 0, false).transform;
 			silo.UICanvas = ui.gameObject;
 			patterns.SiloObject = silo.item[0].transform.parent.gameObject;
 			patterns.whiteTexture = Resources.Load<Texture>("Color/color4");
@@ -182,7 +191,7 @@ namespace Example
 			GameObject embelPanel = Build.Ui("EmbelishmentPanel", ui, -250, 0);
 			patterns.EmbelishAnimator = embelPanel.AddComponent<Animator>();
 
-			UpdateColorsAndFabricLocks locks = ui.gameObject.AddComponent<UpdateColorsAndFabricLocks>();
+			UpdateColorsAndFabricLocks locks = canvas.gameObject.AddComponent<UpdateColorsAndFabricLocks>();
 			locks.color = silo.ColorContent = Build.Ui("ColorContent", fabricPanel.transform);
 			locks.fabric = silo.FabricContent = Build.Ui("FabricContent", fabricPanel.transform);
 			locks.embelishment = Build.Ui("EmbelishmentContent", embelPanel.transform);

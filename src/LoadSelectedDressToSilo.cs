@@ -379,6 +379,8 @@ public class LoadSelectedDressToSilo : MonoBehaviour
 					gameEmbel.transform.SetParent(item[i].transform.FindChild("swatch"));
 				}
 				gameEmbel.transform.localPosition =p;
+				// Named as ApplyEmbel names a placed one, since EmbelChild and undo go by the name.
+				gameEmbel.name = emb.EmbelName+embelCount;
 				embelCount++;
 			}
 			item[i].transform.localScale = new Vector3(currentDress.dressItems[i].SiloScale().x,currentDress.dressItems[i].SiloScale().y,1f);
@@ -763,6 +765,7 @@ public class LoadSelectedDressToSilo : MonoBehaviour
 		ButtonClickSound.instance.playButtonClickSound();
 		Debug.Log(str);
 		ShoppingCart.SetActive(true);
+		BackButtonPress.Instance.AddToStack(ScreenTypes.Shopping);
 		LayoutCanvas.SetActive(false);
 		UICanvas.SetActive(false);
 		// Moves the board off screen while the shop is open; CloseShoppingCart returns it to the
@@ -782,6 +785,7 @@ public class LoadSelectedDressToSilo : MonoBehaviour
 			LayoutCanvas.SetActive(true);
 
 		ShoppingCart.SetActive(false);
+		BackButtonPress.Instance.RemoveFromStack(ScreenTypes.Shopping);
 	}
 
 	public void ShowAgeGatePanel(){
