@@ -154,7 +154,7 @@ namespace Example
 			capture.Canvas = shotScript.Canvas = ui.gameObject;
 			capture.Swipers = shotScript.Swipers = swipers;
 			capture.Doll = shotScript.Doll = doll.gameObject;
-			capture.ColorSlider = colorButton;
+			capture.ColorSlider = picker;
 			capture.layerObj = doll.gameObject;
 
 			Transform photo = Build.Canvas("Canvas");

@@ -107,6 +107,8 @@ public class ClosetButtonsAnimationScript : MonoBehaviour
 		ColorPickerButton.transform.GetChild(0).gameObject.SetActive(true);
 		startTime = Time.time;
 		slider.value = 0;
+		// A doll change made while the picker was closed must not close it at once.
+		DollManager.Instance.CloseColorPanel = false;
 
 		StartCoroutine(CloseColorSelection());
 	}

@@ -88,8 +88,8 @@ public class DollManager : MonoBehaviour {
 		}
 
 		HeadRenderer.sprite 					= 	SpriteHelper.Instance.GetHead( Helper.selectedDoll );
-		Sprite leftHead      				    = 	SpriteHelper.Instance.GetNextHead ();
-		Sprite rightHead     				    = 	SpriteHelper.Instance.GetPreviousHead ();
+		Sprite leftHead      				    = 	SpriteHelper.Instance.GetPreviousHead ();
+		Sprite rightHead     				    = 	SpriteHelper.Instance.GetNextHead ();
 
 
 		SwipeForHeadChange.Instance.UpdateDresses( leftHead , rightHead ) ;

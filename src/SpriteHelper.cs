@@ -682,11 +682,13 @@ public class SpriteHelper : MonoBehaviour
 			SetEditedDressItems (d, g.transform,sortingOrder);												
 		}
 		initial[1] = g.transform;
-		// GetPreviousTop and GetNextTop move currentTopIndex, so it is saved and put back after
-		// each call. The centre stays current afterwards.
+		// GetPreviousTop and GetNextTop move currentTopIndex before building its neighbour, so it is
+		// first set one step the other way: the previews are the items beside the centre, which stays
+		// current afterwards.
 		int oldCurrentIndex = currentTopIndex;
+		currentTopIndex = (oldCurrentIndex + 1) % topDresses.Count;
 		initial[0] = GetPreviousTop(sortingOrder);
-		currentTopIndex = oldCurrentIndex;
+		currentTopIndex = (oldCurrentIndex + topDresses.Count - 1) % topDresses.Count;
 		initial[2] = GetNextTop(sortingOrder);
 		currentTopIndex = oldCurrentIndex;
 		// The try-on dress and selected name are cleared so the next scene load does not reuse
@@ -793,8 +795,9 @@ public class SpriteHelper : MonoBehaviour
 		}
 		initial[1] = g.transform;
 		int oldCurrentIndex = currentShoesIndex;
+		currentShoesIndex = (oldCurrentIndex + 1) % shoesDresses.Count;
 		initial[0] = GetPreviousShoes(sOrder);
-		currentShoesIndex = oldCurrentIndex;
+		currentShoesIndex = (oldCurrentIndex + shoesDresses.Count - 1) % shoesDresses.Count;
 		initial[2] = GetNextShoes(sOrder);
 		currentShoesIndex = oldCurrentIndex;
 		Helper.selectedShoesName = string.Empty;
@@ -884,8 +887,9 @@ public class SpriteHelper : MonoBehaviour
 		}
 		initial[1] = g.transform;
 		int oldCurrentIndex = currentNecklaceIndex;
+		currentNecklaceIndex = (oldCurrentIndex + 1) % necklaceDresses.Count;
 		initial[0] = GetPreviousNecklace(sOrder);
-		currentNecklaceIndex = oldCurrentIndex;
+		currentNecklaceIndex = (oldCurrentIndex + necklaceDresses.Count - 1) % necklaceDresses.Count;
 		initial[2] = GetNextNecklace(sOrder);
 		currentNecklaceIndex = oldCurrentIndex;
 		// With no necklace preselected, the randomly chosen centre necklace is built and then
@@ -983,8 +987,9 @@ public class SpriteHelper : MonoBehaviour
 		}
 		initial[1] = g.transform;
 		int oldCurrentIndex = currentAccessoriesIndex;
+		currentAccessoriesIndex = (oldCurrentIndex + 1) % accessoriesDresses.Count;
 		initial[0] = GetPreviousAccessories(sOrder);
-		currentAccessoriesIndex = oldCurrentIndex;
+		currentAccessoriesIndex = (oldCurrentIndex + accessoriesDresses.Count - 1) % accessoriesDresses.Count;
 		initial[2] = GetNextAccessories(sOrder);
 		currentAccessoriesIndex = oldCurrentIndex;
 		Helper.selectedAccessoriesName = string.Empty;
@@ -1096,8 +1101,9 @@ public class SpriteHelper : MonoBehaviour
 		}
 		initial[1] = g.transform;
 		int oldCurrentIndex = currentAllBottomIndex;
+		currentAllBottomIndex = (oldCurrentIndex + 1) % bottomDresses.Count;
 		initial[0] = GetPreviousAllBottom(sOrder);
-		currentAllBottomIndex = oldCurrentIndex;
+		currentAllBottomIndex = (oldCurrentIndex + bottomDresses.Count - 1) % bottomDresses.Count;
 		initial[2] = GetNextAllBottom(sOrder);
 		currentAllBottomIndex = oldCurrentIndex;
 		Helper.selectedBottomName = string.Empty;
@@ -1181,8 +1187,9 @@ public class SpriteHelper : MonoBehaviour
 		}
 		initial[1] = g.transform;
 		int oldCurrentIndex = currentPantBottomIndex;
+		currentPantBottomIndex = (oldCurrentIndex + 1) % pantBottomDresses.Count;
 		initial[0] = GetPreviousPantBottom(sortingOrder);
-		currentPantBottomIndex = oldCurrentIndex;
+		currentPantBottomIndex = (oldCurrentIndex + pantBottomDresses.Count - 1) % pantBottomDresses.Count;
 		initial[2] = GetNextPantBottom(sortingOrder);
 		currentPantBottomIndex = oldCurrentIndex;
 		return initial;

@@ -28,8 +28,8 @@ public class TopBarButtonScript : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		// Only the button sprite follows SoundManager here; isSoundon always starts true.
-		isSoundon = true;
+		// The toggle and its button start from SoundManager's setting.
+		isSoundon = SoundManager.instance.SoundActive;
 		// Checked once, for the analytics event when going home.
 		isDesignStudio = Application.loadedLevelName.Equals(Helper.DesignStudioScene);
 
