@@ -20,7 +20,6 @@ namespace Tests
 		const string Items = Panel + "ItemSelectionPanel";
 		const string Picker = Panel + "ColorPickerButton/ColorPicker";
 		const string Gate = Panel + "TopButtonsPanel/AgeGatePanelClosetHD";
-		static readonly string[] Words = { "zero", "one", "two", "three", "four", "five", "six", "seven", "eight", "nine" };
 
 		/// <summary>
 		/// Starts the player again with the wardrobe of the art alone (no saved designs, no try-on).
@@ -501,12 +500,9 @@ namespace Tests
 			EnterCloset(0);
 			Session.Click(TopBar + "InfoButton");
 			Assert.True(Active(Gate));
-			int[] digits = Engine.FindAny(Gate + "/NumberText").GetComponent<Text>().text.Split(',').Select(w => Array.IndexOf(Words, w.Trim().ToLowerInvariant())).ToArray();
+			int[] digits = Game.Prompt(Gate);
 			Assert.Equal(3, digits.Count(d => d >= 0));
-			string output = Game.Output(() =>
-			{
-				foreach (int d in digits) Session.Click(Gate + "/Digit" + d);
-			});
+			string output = Game.Output(() => Game.Type(Gate, digits));
 			Assert.Contains("[url] http://shop.example/", output);
 			Assert.False(Active(Gate));
 

@@ -28,7 +28,6 @@ namespace Tests
 		static readonly string DressesFile = Path.Combine(Game.Data, "Dresses.xml");
 		static readonly string FabricsFile = Path.Combine(Game.Data, "Fabrics.xml");
 		static readonly string[] PackKeys = { "HeroPack", "stylePack", "ArtsyFashionista", "FunintheSun", "RedCarpetGlam", "RockStarCool", "Sweetheart", "playwithcolor", "AllCollections" };
-		static readonly string[] Words = { "zero", "one", "two", "three", "four", "five", "six", "seven", "eight", "nine" };
 
 		/// <summary>
 		/// The box each kind of design stands in, by the first letter and the size digit of its first
@@ -152,10 +151,7 @@ namespace Tests
 
 		static void TypeGatePrompt()
 		{
-			foreach (string word in Find(Gate + "/NumberText").GetComponent<Text>().text.Split(','))
-			{
-				Session.Click(Gate + "/Digit" + Array.IndexOf(Words, word.Trim().ToLowerInvariant()));
-			}
+			Game.Type(Gate, Game.Prompt(Gate));
 		}
 
 		/// <summary>

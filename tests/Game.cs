@@ -37,6 +37,25 @@ namespace Tests
 			}
 		}
 
+		static readonly string[] Words = { "zero", "one", "two", "three", "four", "five", "six", "seven", "eight", "nine" };
+
+		/// <summary>
+		/// The digits the prompt of the parental gate at that path spells out.
+		/// </summary>
+		public static int[] Prompt(string gate)
+		{
+			string text = Engine.FindAny(gate + "/NumberText").GetComponent<UnityEngine.UI.Text>().text;
+			return Array.ConvertAll(text.Split(','), w => Array.IndexOf(Words, w.Trim().ToLowerInvariant()));
+		}
+
+		/// <summary>
+		/// Clicks the digit buttons of the parental gate at that path.
+		/// </summary>
+		public static void Type(string gate, params int[] digits)
+		{
+			foreach (int d in digits) Session.Click(gate + "/Digit" + d);
+		}
+
 		/// <summary>
 		/// Runs frames until the scene of that name has loaded, for at most the given seconds.
 		/// </summary>

@@ -21,7 +21,6 @@ namespace Tests
 		public const string Shop = "Canvas/ShoppingCart";
 		public static readonly string[] Packs = { "Hero", "Style", "Artsy", "FunInSun", "RedCarpetGlam", "RockStar", "SweetHeart", "PlayWithColor", "AllCollections" };
 		public static readonly string[] Keys = { "HeroPack", "stylePack", "ArtsyFashionista", "FunintheSun", "RedCarpetGlam", "RockStarCool", "Sweetheart", "playwithcolor", "AllCollections" };
-		static readonly string[] Words = { "zero", "one", "two", "three", "four", "five", "six", "seven", "eight", "nine" };
 
 		public static void Start()
 		{
@@ -45,17 +44,14 @@ namespace Tests
 			return Packs.Select(p => Text(Shop + "/" + p + "Pack/Price")).ToArray();
 		}
 
-		/// <summary>
-		/// The digits the gate's prompt spells out.
-		/// </summary>
 		public static int[] Prompt()
 		{
-			return Text(Gate + "/NumberText").Split(',').Select(w => Array.IndexOf(Words, w.Trim().ToLowerInvariant())).ToArray();
+			return Game.Prompt(Gate);
 		}
 
 		public static void Type(params int[] digits)
 		{
-			foreach (int d in digits) Session.Click(Gate + "/Digit" + d);
+			Game.Type(Gate, digits);
 		}
 
 		public static void ResetPacks()
