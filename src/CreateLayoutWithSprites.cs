@@ -1599,7 +1599,6 @@ public class CreateLayoutWithSprites : MonoBehaviour
 							possibleBoxes.RemoveAt(k);
 							int index = k-1;
 							k = index;
-							k = index < 0 ? 0 : k;
 						}
 					}
 				}

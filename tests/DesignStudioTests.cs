@@ -348,6 +348,17 @@ namespace Tests
 			Assert.Equal(128, all.GetMinSquaresForColoredDresses());
 			Assert.True(side >= 12, "side " + side);
 			Assert.Equal(Enumerable.Range(0, side * side), cells.OrderBy(c => c));
+
+			// Whichever of three candidates sharing cell 1 is taken, the other two are dropped, so a
+			// second box does not fit and is counted as skipped.
+			CreateLayoutWithSprites layout = Engine.MakePrefab(new GameObject("Planner")).AddComponent<CreateLayoutWithSprites>();
+			Action<string, object> set = (name, value) => typeof(CreateLayoutWithSprites).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(layout, value);
+			set("columnCount", 4);
+			set("rowCount", 4);
+			set("indexes", Enumerable.Range(0, 16).ToList());
+			List<int[]> candidates = new List<int[]> { new[] { 0, 1 }, new[] { 1, 2 }, new[] { 1, 3 } };
+			typeof(CreateLayoutWithSprites).GetMethod("FinalizeBoxesToDraw", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(layout, new object[] { candidates, BoxModels.Two, 2 });
+			Assert.Equal(2, typeof(CreateLayoutWithSprites).GetField("skippedBoxes", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(layout));
 		}
 
 		[Fact]
