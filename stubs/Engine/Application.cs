@@ -23,7 +23,7 @@ namespace UnityEngine
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-	public enum KeyCode { None, Backspace, Return, Escape, Space, Menu }
+	public enum KeyCode { None, Escape }
 
 	public struct Touch
 	{
@@ -36,7 +36,6 @@ namespace UnityEngine
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	public static class Application

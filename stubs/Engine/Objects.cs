@@ -186,8 +186,6 @@ namespace UnityEngine
 				Engine.RefreshComponent(this);
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return enabledFlag && owner.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -315,7 +313,6 @@ namespace UnityEngine
 
 		public void SetAsFirstSibling() { SetSiblingIndex(0); }
 		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-		public int GetSiblingIndex() { return Siblings().IndexOf(this); }
 
 		public void SetSiblingIndex(int index)
 		{

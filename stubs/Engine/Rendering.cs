@@ -9,7 +9,7 @@ using StbImageWriteSharp;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { ARGB32, RGBA32, RGB24 }
+	public enum TextureFormat { ARGB32 }
 
 	public class Texture : Object
 	{
@@ -185,7 +185,6 @@ namespace UnityEngine
 		}
 
 		public void EnableKeyword(string keyword) { keywords.Add(keyword); }
-		public bool IsKeywordEnabled(string keyword) { return keywords.Contains(keyword); }
 	}
 
 	public class Renderer : Component
@@ -264,7 +263,6 @@ namespace UnityEngine
 	public sealed class Camera : Behaviour
 	{
 		public float orthographicSize = 5f;
-		public bool orthographic = true;
 		public float farClipPlane = 1000f;
 		public float nearClipPlane = 0.3f;
 		public Rect rect = new Rect(0, 0, 1, 1);
