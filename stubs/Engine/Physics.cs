@@ -16,12 +16,7 @@ namespace UnityEngine
 
 		public override Bounds bounds
 		{
-			get
-			{
-				Vector3 s = transform.lossyScale;
-				Vector3 center = transform.position + Vector3.Scale(offset, s);
-				return new Bounds(center, new Vector3(System.Math.Abs(size.x * s.x), System.Math.Abs(size.y * s.y), 0));
-			}
+			get { return Collider.Box(transform, offset, new Vector3(size.x, size.y, 0)); }
 		}
 
 		/// <summary>
@@ -56,6 +51,16 @@ namespace UnityEngine
 	public class Collider : Behaviour
 	{
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+
+		/// <summary>
+		/// The world bounds of a box of that centre offset and size on the transform.
+		/// </summary>
+		internal static Bounds Box(Transform t, Vector3 offset, Vector3 size)
+		{
+			Vector3 s = t.lossyScale;
+			Vector3 scaled = Vector3.Scale(size, s);
+			return new Bounds(t.position + Vector3.Scale(offset, s), new Vector3(System.Math.Abs(scaled.x), System.Math.Abs(scaled.y), System.Math.Abs(scaled.z)));
+		}
 	}
 
 	public sealed class BoxCollider : Collider
@@ -65,11 +70,7 @@ namespace UnityEngine
 
 		public override Bounds bounds
 		{
-			get
-			{
-				Vector3 s = transform.lossyScale;
-				return new Bounds(transform.position + Vector3.Scale(center, s), Vector3.Scale(size, s));
-			}
+			get { return Box(transform, center, size); }
 		}
 	}
 
