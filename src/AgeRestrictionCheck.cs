@@ -181,8 +181,9 @@ public class AgeRestrictionCheck : MonoBehaviour {
 
 				}
 
-				// After any matching entry the panel is hidden, whatever the action was.
+				// After any matching entry the panel is hidden, whatever the action was, and leaves the back stack.
 				AgeRestrictionPanel.SetActive (false);
+				BackButtonPress.Instance.RemoveFromStack (ScreenTypes.AgeRestriction);
 		
 
 		}
@@ -199,9 +200,6 @@ public class AgeRestrictionCheck : MonoBehaviour {
 				GenerateNumbers ();
 
 		}
-
-			// This runs after every three-digit attempt, whether it matched or not.
-			BackButtonPress.Instance.RemoveFromStack (ScreenTypes.AgeRestriction);
 	}
 
 	}

@@ -10,5 +10,6 @@ public class HelpCloseButton : MonoBehaviour
     {
 		ButtonClickSound.instance.playButtonClickSound();
         transform.parent.gameObject.SetActive(false);
+        BackButtonPress.Instance.RemoveFromStack(ScreenTypes.HelpScreen);
     }
 }

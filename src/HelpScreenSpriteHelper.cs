@@ -116,9 +116,10 @@ public class HelpScreenSpriteHelper : MonoBehaviour
     }
     System.Collections.IEnumerator LoadFiles(int id)
     {
-        // The frame list is cleared on every call, so a request for the page already loaded finds
-        // no frames and skips playback.
-        Screens = new List<Sprite>();
+        // A new page's frames are gathered apart and replace the playing ones only once loaded; the
+        // page already loaded keeps its frames and plays again.
+        List<Sprite> frames = Screens;
+        Loaded = false;
         helpScreens = new Dictionary<int, string[]>();
         helpScreens.Add(1, new string[] { "Help1/Help10", "Help1/Help11", "Help1/Help12", "Help1/Help13" });
         helpScreens.Add(2, new string[] { "Help2/Help20", "Help2/Help21", "Help2/Help22", "Help2/Help23" });
@@ -130,7 +131,7 @@ public class HelpScreenSpriteHelper : MonoBehaviour
         // Loading the same id again does not reload its frames.
         if (loadedId != id)
         {
-            Loaded = false;
+            frames = new List<Sprite>();
             loadedId = id;
 
             if (helpScreens.ContainsKey(id))
@@ -146,13 +147,14 @@ public class HelpScreenSpriteHelper : MonoBehaviour
                     yield return null ;
 
                     for (int j = 0; j < sprites.Length; j++)
-                        Screens.Add(sprites[j]);
+                        frames.Add(sprites[j]);
 
                 }
 
             }
         }
 
+        Screens = frames;
         if (Screens.Count > 0)
         {
             // Stops the previous animation first so two do not swap the same image.

@@ -3,11 +3,10 @@ using UnityEngine;
 public class RestorePurchase : MonoBehaviour {
 
 
-	// Update is called once per frame
-	void Update () {
+	// OnMouseDown is called once per press on this object's collider
+	void OnMouseDown () {
 	
-		// Runs every frame with no click test, against a collider named btnRestoreDn-ipad within
-		// 100 units.
+		// Tests the press against a collider named btnRestoreDn-ipad within 100 units.
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 		RaycastHit hit;
 		if (Physics.Raycast(ray, out hit, 100))

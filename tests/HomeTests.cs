@@ -268,6 +268,33 @@ namespace Tests
 		}
 
 		[Fact]
+		public void HelpPageChangedWhileItPlaysThrowsNothingAndThePageShownPlaysAgain()
+		{
+			Home.Start();
+			Image video = Engine.FindAny(Help + "/VideoScreen").GetComponent<Image>();
+			Func<string, bool> showing = frame => video.sprite != null && video.sprite.name == frame;
+			int errors = Engine.Errors.Count;
+			Session.Click("Canvas/Homepanel/HelpButton");
+			Assert.True(Game.RunUntil(() => showing("Help11"), 1));
+			Session.Tap(Controls + "pagein1");
+			Assert.True(Game.RunUntil(() => showing("Help10"), 0.1f));
+			Assert.True(Game.RunUntil(() => showing("Help21"), 1));
+			Session.Tap(Controls + "pagein3");
+			Assert.True(Game.RunUntil(() => showing("Help31"), 1));
+			Assert.Equal(errors, Engine.Errors.Count);
+		}
+
+		[Fact]
+		public void BackKeyAfterTheWorldSpaceHelpCloseOffersQuit()
+		{
+			Home.Start();
+			Session.Click("Canvas/Homepanel/HelpButton");
+			Session.Tap(Help + "/HelpClose");
+			Session.Key(KeyCode.Escape);
+			Assert.True(Home.Active("Canvas/QuitPanel"));
+		}
+
+		[Fact]
 		public void HelpPageButtonsShowTheirPageAndNextOrPreviousMoveOnePageWithWrapping()
 		{
 			Home.Start();
@@ -326,6 +353,19 @@ namespace Tests
 		}
 
 		[Fact]
+		public void BackKeyAfterAWrongGateAnswerClosesTheGate()
+		{
+			Home.Start();
+			Session.Click("Canvas/Homepanel/ShopButton");
+			Session.Click(Home.Shop + "/HeroPack/BuyButton");
+			int[] digits = Home.Prompt();
+			Home.Type(digits[0], digits[1], (digits[2] + 1) % 10);
+			Session.Key(KeyCode.Escape);
+			Assert.False(Home.Active(Home.Gate));
+			Assert.True(Home.Active(Home.Shop));
+		}
+
+		[Fact]
 		public void GateStartsOverOnAWrongDigitAndClearOrCloseDiscardTheEntry()
 		{
 			Home.Start();
@@ -380,11 +420,10 @@ namespace Tests
 			}
 			Session.Click(message + "/OkButton");
 
-			Session.Tap(Home.Shop + "/btnRestoreDn-ipad");
-			Assert.True(Home.Active(message));
-			Assert.Contains("[billing] restore", Game.Output(Engine.RunFrame));
-			Session.Tap("Canvas/Homepanel/EulaButton");
-			Assert.DoesNotContain("[billing] restore", Game.Output(Engine.RunFrame));
+			string press = Game.Output(() => { Session.Tap(Home.Shop + "/btnRestoreDn-ipad"); Engine.RunSeconds(0.5f); });
+			Assert.Single(Regex.Matches(press, @"\[billing\] restore"));
+			Session.Click(message + "/OkButton");
+			Assert.False(Home.Active(message));
 		}
 
 		[Fact]
