@@ -238,8 +238,10 @@ public class PatternPanelAnimations : MonoBehaviour {
 	/// </summary>
 	IEnumerator AnimateNewSiloEnter(){
 		addingNewDress = true;
-		// Cleared so the next save makes a new dress instead of overwriting the one just shown.
+		// Cleared so the next save makes a new dress instead of overwriting the one just shown,
+		// which the white copy on screen can no longer delete either.
 		LoadSelectedDressToSilo.Instance.UpdateCurrentDress = false;
+		LoadSelectedDressToSilo.Instance.DeleteButton.interactable = false;
 		LoadSelectedDressToSilo.Instance.DeleteEmbels();
 		GameObject Silo = Instantiate(SiloObject) as GameObject;
 		Silo.name = "temp";

@@ -869,5 +869,33 @@ namespace Tests
 			Write(all);
 			Assert.Equal(Describe(all.LongTops[0]), Describe(Read<AllDresses>(DressesFile).GetDress("1E")));
 		}
+
+		// ---- Issue 11: a moved embellishment, delete after new ----
+
+		[Fact]
+		public void AnEmbellishmentDroppedOnAnotherPieceStaysThereWhenAPieceIsTappedLater()
+		{
+			EnterStudio();
+			Open("t101_8aW");
+			Apply(Embels + "Embel01", 1);
+			Session.Execute("drag " + Piece + "1/mask/Embel010 to " + Piece + "0");
+			Apply(Colors + "color02", 1);
+			Assert.Equal(new[] { 1, 0 }, new[] { Children(Piece + "0/mask"), Children(Piece + "1/mask") });
+			NoErrors();
+		}
+
+		[Fact]
+		public void NewAfterOpeningASavedDesignLeavesThatDesignUndeletable()
+		{
+			Dispose();
+			AllDresses all = Seed();
+			all.ShortTops = all.ShortTops.Concat(new[] { Design("1000000001E", DressType.ShortTops, true, "t301_4a0", "color05") }).ToArray();
+			Write(all);
+			EnterStudio(true);
+			Open("1000000001E");
+			Session.Click(Ui + "NewButton");
+			Engine.RunSeconds(0.5f);
+			Assert.False(Enabled(Ui + "DeleteButton"));
+		}
 	}
 }
