@@ -91,9 +91,9 @@ namespace Example
 			Build.Button("HomeButton", topBar.TopBarPanel.transform, topBar.GoToHome, -200, 0);
 			topBar.soundBtn = Build.Button("SoundButton", topBar.TopBarPanel.transform, topBar.SoundToggle, -100, 0).GetComponent<Image>();
 			AgeRestrictionCheck gate = BuildGate(Helper.Device == DeviceResolutionTypes.HD ? "AgeGatePanelClosetHD" : "AgeGatePanelHome" + Build.Device, topButtons.transform, null, null);
+			topBar.AgeGatePanel = gate.gameObject;
 			Button info = Build.Button("InfoButton", topBar.TopBarPanel.transform, () => gate.getStoreValue(13), 0, 0);
-			info.onClick.AddListener(() => gate.gameObject.SetActive(true));
-			info.onClick.AddListener(() => BackButtonPress.Instance.AddToStack(ScreenTypes.AgeRestriction));
+			info.onClick.AddListener(topBar.ShowAgeGatePanel);
 
 			GameObject buttonsPanel = Build.Ui("ButtonsPanel", panel.transform, 0, -500);
 			buttonsPanel.AddComponent<Animator>();
@@ -159,10 +159,11 @@ namespace Example
 
 			Transform photo = Build.Canvas("Canvas");
 			Build.Button("PhotoButton", photo, capture.CaptureScreen, -300, 550);
-			GameObject overlay = Engine.MakePrefab(Build.Tappable("ScreenshotOverlay", null, 0, 0, -2, Screen.width, Screen.height));
+			GameObject overlay = Build.Tappable("ScreenshotOverlay", null, 0, 0, -2, Screen.width, Screen.height);
+			overlay.SetActive(false);
 			overlay.AddComponent<CloseScreeshot>();
 			Button screenshot = Build.Button("ScreenshotButton", photo, buttons.TakeScreenshot, -200, 550);
-			screenshot.onClick.AddListener(() => Object.Instantiate(overlay));
+			screenshot.onClick.AddListener(() => overlay.SetActive(true));
 		}
 	}
 }

@@ -28,6 +28,8 @@ public class DollSelectionManager : MonoBehaviour
         //Sets the back button nav stack, in case the user goes back  while any screen is loaded before heading to the doll selection. The doll selection should not be loaded when going back from most screens
         BackButtonPress.Instance.AddToStack(ScreenTypes.DollSelection);
 
+        SoundManager.instance.playDollSelectionScreenSound();
+
         //if we came from level loader it means that were the first to load, so load a doll
         if(!Helper.loadedLevel.Equals(string.Empty))
         {

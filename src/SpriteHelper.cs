@@ -548,6 +548,11 @@ public class SpriteHelper : MonoBehaviour
 		while (!isDoneResources) {
 			yield return null;
 		}
+		// The lists outlive the scene: designs added by an earlier visit are dropped first, so
+		// each design in the file is listed once and a deleted one no more.
+		foreach (List<Dress> list in new List<Dress>[]{topDresses, bottomDresses, pantBottomDresses, accessoriesDresses, necklaceDresses, shoesDresses}) {
+			list.RemoveAll (d => d.dressId.EndsWith ("E"));
+		}
 		XmlSerializer serializer = new XmlSerializer(typeof(AllDresses));
 		// Reads Dresses.xml from persistent data. A missing file or bad XML throws here, and
 		// isDoneEdited then stays false.

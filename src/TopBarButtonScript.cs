@@ -12,6 +12,7 @@ public class TopBarButtonScript : MonoBehaviour
 		SoundOn = null;
         AllButtonChangePanel = null;
         TopBarPanel = null;
+		AgeGatePanel = null;
     }
 
 	public Sprite SoundOn;
@@ -42,6 +43,14 @@ public class TopBarButtonScript : MonoBehaviour
 	}
 
 	public GameObject AllButtonChangePanel;
+
+	public GameObject AgeGatePanel;
+
+	public void ShowAgeGatePanel(){
+		ButtonClickSound.instance.playButtonClickSound();
+		BackButtonPress.Instance.AddToStack(ScreenTypes.AgeRestriction);
+		AgeGatePanel.SetActive(true);
+	}
 
 	public void MoveTopBar()
 	{

@@ -495,7 +495,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ClosetGateOpensTheShopLinkOnceItsDigitsAreTypedAndTheBackKeyClosesIt()
+		public void ClosetGateOpensTheShopLinkOnceItsDigitsAreTyped()
 		{
 			EnterCloset(0);
 			Session.Click(TopBar + "InfoButton");
@@ -505,8 +505,13 @@ namespace Tests
 			string output = Game.Output(() => Game.Type(Gate, digits));
 			Assert.Contains("[url] http://shop.example/", output);
 			Assert.False(Active(Gate));
+		}
 
-			Session.Click(TopBar + "InfoButton");
+		[Fact]
+		public void InfoButtonShowsTheGateAsTheOtherScreensDoAndTheBackKeyClosesIt()
+		{
+			EnterCloset(0);
+			Assert.Contains("[audio] play ButtonClick", Game.Output(() => Session.Click(TopBar + "InfoButton")));
 			Assert.True(Active(Gate));
 			Session.Key(KeyCode.Escape);
 			Assert.False(Active(Gate));
@@ -514,6 +519,53 @@ namespace Tests
 			Assert.Equal("ClosetSceneHD", Application.loadedLevelName);
 			Session.Key(KeyCode.Escape);
 			Assert.True(Game.RunUntilScene("SceneHomeHD", 1));
+		}
+
+		[Fact]
+		public void DollSelectionPlaysItsOwnMusicOnlyWhenTheSoundIsOn()
+		{
+			Restart();
+			Home();
+			try
+			{
+				Assert.Contains("[audio] play DollSelectionScreen", Game.Output(ToDollSelection));
+				Session.Key(KeyCode.Escape);
+				Home();
+				SoundManager.instance.SetSoundActive(2);
+				Assert.DoesNotContain("[audio]", Game.Output(ToDollSelection));
+			}
+			finally
+			{
+				SoundManager.instance.SetSoundActive(1);
+			}
+		}
+
+		[Fact]
+		public void EachVisitListsTheDefaultTopsThenEachSavedDesignOnceAndADeletedOneNoMore()
+		{
+			Restart();
+			Home();
+			string file = Path.Combine(Game.Data, "Dresses.xml"), seeded = File.ReadAllText(file);
+			// The two tops after the last default one (the one doll 3 wears), and back home.
+			Func<string> visit = () =>
+			{
+				ToDollSelection();
+				Session.Tap("Dolls/Doll3");
+				Assert.True(Game.RunUntilScene("ClosetSceneHD", 3));
+				Session.Execute("wait 2");
+				Swipe("TopSwiper", -1.5f);
+				string worn = Worn("Top");
+				Swipe("TopSwiper", -1.5f);
+				worn += " " + Worn("Top");
+				Session.Click(TopBar + "HomeButton");
+				Home();
+				return worn;
+			};
+			File.WriteAllText(file, seeded.Replace("<dressId>t101_8aW</dressId>", "<dressId>1000000001E</dressId>"));
+			visit();
+			Assert.Equal("t101_8a0 t164-Z-A", visit());
+			File.WriteAllText(file, seeded);
+			Assert.Equal("t164-Z-A t165-Z-A", visit());
 		}
 	}
 }
