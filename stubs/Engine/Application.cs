@@ -10,8 +10,8 @@ namespace UnityEngine
 {
 	public enum SystemLanguage
 	{
-		Arabic, Chinese, Danish, Dutch, English, French, German, Italian, Japanese, Korean,
-		Portuguese, Russian, Spanish, Swedish, Turkish, Unknown
+		Arabic, English, French, German, Italian, Japanese, Korean, Portuguese, Russian, Spanish,
+		Turkish
 	}
 
 	public enum NetworkReachability

@@ -39,7 +39,6 @@ namespace UnityEngine
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name; }
 
-		public static Object Instantiate(Object original) { return Engine.Instantiate(original); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Instantiate(original); }
 		public static void Destroy(Object obj) { Engine.Destroy(obj); }
 
@@ -60,8 +59,6 @@ namespace UnityEngine
 		internal bool inRoots;
 		public int layer;
 		public string tag = "Untagged";
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name) : this(name, true) { }
 
@@ -149,9 +146,6 @@ namespace UnityEngine
 		public RequireComponent(Type requiredComponent) { type = requiredComponent; }
 	}
 
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute { }
-
 	public class Component : Object
 	{
 		internal GameObject owner;
@@ -161,7 +155,6 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return owner; } }
 		public Transform transform { get { return owner.transform; } }
-		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
 		internal override string GetName() { return owner.name; }
 		internal override void SetName(string value) { owner.name = value; }
@@ -169,7 +162,6 @@ namespace UnityEngine
 		internal virtual void OnAdded() { }
 
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 	}
 
 	public class Behaviour : Component

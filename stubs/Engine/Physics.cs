@@ -84,7 +84,6 @@ namespace UnityEngine
 	{
 		public Collider collider { get; internal set; }
 		public float distance { get; internal set; }
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 
 	public static class Physics2D

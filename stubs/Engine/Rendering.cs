@@ -158,7 +158,6 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
-		readonly HashSet<string> keywords = new HashSet<string>();
 
 		public Color color { get; set; }
 
@@ -173,7 +172,6 @@ namespace UnityEngine
 			name = source.name;
 			color = source.color;
 			textures = new Dictionary<string, Texture>(source.textures);
-			keywords = new HashSet<string>(source.keywords);
 		}
 
 		public void SetTexture(string propertyName, Texture value) { textures[propertyName] = value; }
@@ -184,7 +182,7 @@ namespace UnityEngine
 			return textures.TryGetValue(propertyName, out t) ? t : null;
 		}
 
-		public void EnableKeyword(string keyword) { keywords.Add(keyword); }
+		public void EnableKeyword(string keyword) { }
 	}
 
 	public class Renderer : Component

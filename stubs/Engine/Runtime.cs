@@ -736,9 +736,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Copies what the engine serialises: public fields and [SerializeField] ones of scripts, all
-		/// but [NonSerialized] fields of engine components. References into the copied branch point
-		/// into the copy.
+		/// Copies what the engine serialises: public fields of scripts, all but [NonSerialized] fields
+		/// of engine components. References into the copied branch point into the copy.
 		/// </summary>
 		static void CopyFields(Component source, Component copy, Dictionary<object, object> map)
 		{
@@ -748,8 +747,8 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsNotSerialized) continue;
-					if (script && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+					if (f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
+					if (script && !f.IsPublic) continue;
 					f.SetValue(copy, CopyValue(f.GetValue(source), map));
 				}
 			}

@@ -92,8 +92,6 @@ namespace UnityEngine.UI
 		public class SliderEvent : UnityEvent<float> { }
 
 		public SliderEvent onValueChanged = new SliderEvent();
-		public float minValue = 0f;
-		public float maxValue = 1f;
 		float current;
 
 		/// <summary>
@@ -104,7 +102,7 @@ namespace UnityEngine.UI
 			get { return current; }
 			set
 			{
-				float v = Mathf.Clamp(value, minValue, maxValue);
+				float v = Mathf.Clamp01(value);
 				if (v == current) return;
 				current = v;
 				onValueChanged.Invoke(v);

@@ -4,13 +4,7 @@
 // purchase.
 using System;
 
-public enum SmartIAPStoreType
-{
-	Unknown,
-	GooglePlay,
-	Amazon,
-	AppleAppStore
-}
+public enum SmartIAPStoreType { }
 
 public class SmartIAPReceipt
 {

@@ -6,7 +6,7 @@ using UnityEngine;
 [RequireComponent(typeof(SpriteRenderer))]
 public class SpriteMask : MonoBehaviour
 {
-	public enum Type { None, Rectangle, Sprite, Texture }
+	public enum Type { Sprite }
 
 	public Type type;
 	public Sprite sprite;

@@ -10,11 +10,7 @@ public enum TKSwipeDirection
 {
 	Left = 1 << 0,
 	Right = 1 << 1,
-	Up = 1 << 2,
-	Down = 1 << 3,
-	Horizontal = Left | Right,
-	Vertical = Up | Down,
-	All = Horizontal | Vertical
+	Horizontal = Left | Right
 }
 
 public class TKSwipeRecognizer
