@@ -218,6 +218,12 @@ namespace Example
 			List<string> parts = new List<string> { go.name + ": " + (go.activeInHierarchy ? "active" : "inactive") };
 			SpriteRenderer sr = go.GetComponent<SpriteRenderer>();
 			if (sr != null) parts.Add("sprite=" + (sr.sprite == null ? "none" : sr.sprite.name) + " color=" + sr.color);
+			Renderer rend = go.GetComponent<Renderer>();
+			if (rend != null && rend.instanced && rend.sharedMaterial != null)
+			{
+				Texture detail = rend.sharedMaterial.GetTexture("_DetailAlbedoMap");
+				parts.Add("material{color=" + rend.sharedMaterial.color + " detail=" + (detail == null ? "none" : detail.name) + "}");
+			}
 			Image image = go.GetComponent<Image>();
 			if (image != null) parts.Add("sprite=" + (image.sprite == null ? "none" : image.sprite.name) + " color=" + image.color);
 			Text text = go.GetComponent<Text>();

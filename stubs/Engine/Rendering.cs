@@ -191,7 +191,7 @@ namespace UnityEngine
 
 		Material shared = defaultMaterial;
 		[NonSerialized]
-		bool instanced;
+		internal bool instanced;
 
 		public string sortingLayerName = "Default";
 		public int sortingOrder;
