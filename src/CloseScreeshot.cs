@@ -12,8 +12,8 @@ public class CloseScreeshot : MonoBehaviour {
 		canvas = null;
 	}
 	
-	void Awake () {
-		// Find only sees active objects, so "Canvas" must be active when this wakes.
+	void OnEnable () {
+		// Find only sees active objects, so "Canvas" must be active when this is shown.
 		canvas = GameObject.Find ("Canvas");
 		canvas.SetActive (false);
 	}
@@ -22,7 +22,7 @@ public class CloseScreeshot : MonoBehaviour {
 	{	
 
 		canvas.SetActive (true);
-		// The object is destroyed so the overlay closes only once.
-		Destroy (this.gameObject);
+		// The overlay is hidden, so the next screenshot shows it again.
+		gameObject.SetActive (false);
 	}
 }

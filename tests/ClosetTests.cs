@@ -483,6 +483,19 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ScreenshotOverlayHidesTheCanvasOnEachScreenshotAndATapBringsItBack()
+		{
+			EnterCloset(0);
+			for (int i = 0; i < 2; i++)
+			{
+				Assert.Contains("[screenshot]", Game.Output(() => Session.Click("Canvas/ScreenshotButton")));
+				Assert.False(Active("Canvas"));
+				Session.Tap("ScreenshotOverlay");
+				Assert.True(Active("Canvas"));
+			}
+		}
+
+		[Fact]
 		public void SwipeDetectorReportsTheDirectionOfTheLastHorizontalSwipe()
 		{
 			EnterCloset(0);
