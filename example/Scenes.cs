@@ -80,6 +80,26 @@ namespace Example
 		}
 
 		/// <summary>
+		/// The top bar of the dressing room and the design studio: its toggle, and the move, home and
+		/// sound buttons.
+		/// </summary>
+		static TopBarButtonScript BuildTopBar(Transform parent)
+		{
+			GameObject topButtons = Build.Ui("TopButtonsPanel", parent, 0, 550);
+			topButtons.AddComponent<Animator>();
+			TopBarButtonScript topBar = topButtons.AddComponent<TopBarButtonScript>();
+			Build.Button("ToggleTopBarButton", topButtons.transform, topBar.ToggleTopBar, 300, 0);
+			topBar.TopBarPanel = Build.Ui("TopBar", topButtons.transform);
+			topBar.TopBarPanel.AddComponent<Animator>();
+			topBar.SoundOn = Build.Blank("SoundOn");
+			topBar.SoundOff = Build.Blank("SoundOff");
+			Build.Button("MoveButton", topBar.TopBarPanel.transform, topBar.MoveTopBar, -300, 0);
+			Build.Button("HomeButton", topBar.TopBarPanel.transform, topBar.GoToHome, -200, 0);
+			topBar.soundBtn = Build.Button("SoundButton", topBar.TopBarPanel.transform, topBar.SoundToggle, -100, 0).GetComponent<Image>();
+			return topBar;
+		}
+
+		/// <summary>
 		/// The store: nine price labels holding numbers, a buy button for each pack through the gate,
 		/// restore and its message.
 		/// </summary>

@@ -78,19 +78,9 @@ namespace Example
 			panel.AddComponent<GraphicIgnoreRaycast>();
 			panel.AddComponent<CheckDressChangePanel>();
 
-			GameObject topButtons = Build.Ui("TopButtonsPanel", panel.transform, 0, 550);
-			topButtons.AddComponent<Animator>();
-			TopBarButtonScript topBar = topButtons.AddComponent<TopBarButtonScript>();
-			Build.Button("ToggleTopBarButton", topButtons.transform, topBar.ToggleTopBar, 300, 0);
-			topBar.TopBarPanel = Build.Ui("TopBar", topButtons.transform);
-			topBar.TopBarPanel.AddComponent<Animator>();
+			TopBarButtonScript topBar = BuildTopBar(panel.transform);
 			topBar.AllButtonChangePanel = panel;
-			topBar.SoundOn = Build.Blank("SoundOn");
-			topBar.SoundOff = Build.Blank("SoundOff");
-			Build.Button("MoveButton", topBar.TopBarPanel.transform, topBar.MoveTopBar, -300, 0);
-			Build.Button("HomeButton", topBar.TopBarPanel.transform, topBar.GoToHome, -200, 0);
-			topBar.soundBtn = Build.Button("SoundButton", topBar.TopBarPanel.transform, topBar.SoundToggle, -100, 0).GetComponent<Image>();
-			AgeRestrictionCheck gate = BuildGate(Helper.Device == DeviceResolutionTypes.HD ? "AgeGatePanelClosetHD" : "AgeGatePanelHome" + Build.Device, topButtons.transform, null, null);
+			AgeRestrictionCheck gate = BuildGate(Helper.Device == DeviceResolutionTypes.HD ? "AgeGatePanelClosetHD" : "AgeGatePanelHome" + Build.Device, topBar.transform, null, null);
 			topBar.AgeGatePanel = gate.gameObject;
 			Button info = Build.Button("InfoButton", topBar.TopBarPanel.transform, () => gate.getStoreValue(13), 0, 0);
 			info.onClick.AddListener(topBar.ShowAgeGatePanel);

@@ -93,17 +93,7 @@ namespace Example
 				typeof(FilterDresses).GetField(kinds[i] + "Active").SetValue(filter, Build.Blank(kinds[i] + "Active"));
 				typeof(FilterDresses).GetField(kinds[i] + "Inactive").SetValue(filter, Build.Blank(kinds[i] + "Inactive"));
 			}
-			GameObject topButtons = Build.Ui("TopButtonsPanel", layoutCanvas, 0, 550);
-			topButtons.AddComponent<Animator>();
-			TopBarButtonScript topBar = topButtons.AddComponent<TopBarButtonScript>();
-			topBar.TopBarPanel = Build.Ui("TopBar", topButtons.transform);
-			topBar.TopBarPanel.AddComponent<Animator>();
-			topBar.SoundOn = Build.Blank("SoundOn");
-			topBar.SoundOff = Build.Blank("SoundOff");
-			Build.Button("ToggleTopBarButton", topButtons.transform, topBar.ToggleTopBar, 300, 0);
-			Build.Button("MoveButton", topBar.TopBarPanel.transform, topBar.MoveTopBar, -300, 0);
-			Build.Button("HomeButton", topBar.TopBarPanel.transform, topBar.GoToHome, -200, 0);
-			topBar.soundBtn = Build.Button("SoundButton", topBar.TopBarPanel.transform, topBar.SoundToggle, -100, 0).GetComponent<Image>();
+			BuildTopBar(layoutCanvas);
 
 			LoadSelectedDressToSilo silo = BuildSilo(layout, layoutCanvas, shop, gate.gameObject);
 			BuildEditing(silo);
