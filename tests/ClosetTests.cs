@@ -59,18 +59,6 @@ namespace Tests
 			Session.Execute("wait 2");
 		}
 
-		static bool Active(string path)
-		{
-			return Engine.FindAny(path).activeInHierarchy;
-		}
-
-		static string SpriteOf(string path)
-		{
-			GameObject go = Engine.FindAny(path);
-			Sprite s = go.GetComponent<SpriteRenderer>() != null ? go.GetComponent<SpriteRenderer>().sprite : go.GetComponent<Image>().sprite;
-			return s == null ? null : s.name;
-		}
-
 		/// <summary>
 		/// The "dress" object under a holder (a doll's slot or a preview), or null.
 		/// </summary>
@@ -142,7 +130,7 @@ namespace Tests
 			Engine.RunFrame();
 
 			ToDollSelection();
-			Assert.False(Active("Canvas/LoadingPanel"));
+			Assert.False(Game.Active("Canvas/LoadingPanel"));
 			Session.Tap("Dolls/Doll3");
 			Assert.False(Engine.FindAny("Dolls/Doll3").GetComponent<BoxCollider2D>().enabled);
 			int[] others = { 0, 1, 2, 4, 5 };
@@ -158,10 +146,10 @@ namespace Tests
 			Assert.True(Game.RunUntil(() => head.color.a == 1, 1));
 			Session.Execute("wait 0.5");
 			Assert.Equal("d069_0a", head.sprite.name);
-			Assert.Equal("d069", SpriteOf("Doll/Body"));
+			Assert.Equal("d069", Game.Sprite("Doll/Body"));
 			Assert.Equal(new[] { "t193-X-A", "b058-A", "a094", "n030", "s086" }, new[] { "Top", "AllBottom", "Accessories", "Necklace", "Shoe" }.Select(Worn));
-			Assert.True(Active("Swipers/AllBottomSwiper"));
-			Assert.False(Active("Swipers/PantBottomSwiper"));
+			Assert.True(Game.Active("Swipers/AllBottomSwiper"));
+			Assert.False(Game.Active("Swipers/PantBottomSwiper"));
 		}
 
 		[Fact]
@@ -173,24 +161,24 @@ namespace Tests
 			Assert.True(Game.RunUntilScene("ClosetDollSelectionSceneHD", 1));
 			Engine.RunFrame();
 			Assert.False(SpriteHelper.Instance.isDoneEdited);
-			Assert.True(Active("Canvas/LoadingPanel"));
+			Assert.True(Game.Active("Canvas/LoadingPanel"));
 			Session.Tap("Dolls/Doll1");
 			Assert.True(Engine.FindAny("Dolls/Doll1").GetComponent<BoxCollider2D>().enabled);
 			Assert.True(Engine.FindAny("Dolls/Doll0").GetComponent<BoxCollider2D>().enabled);
 
 			Assert.True(Game.RunUntil(() => SpriteHelper.Instance.isDoneEdited, 3));
 			Engine.RunFrame();
-			Assert.False(Active("Canvas/LoadingPanel"));
+			Assert.False(Game.Active("Canvas/LoadingPanel"));
 			Assert.Equal(1f, Engine.FindAny("Dolls/Doll0").GetComponent<SpriteRenderer>().color.a);
 
 			Session.Tap("Dolls/Doll1");
 			Assert.True(Game.RunUntilScene("ClosetSceneHD", 3));
 			Session.Execute("wait 2");
-			Assert.Equal("d068_0a", SpriteOf("Doll/Head"));
+			Assert.Equal("d068_0a", Game.Sprite("Doll/Head"));
 			Assert.Equal("t169-Z-A", Worn("Top"));
 			Assert.False(Piece("Doll/Necklace").gameObject.activeSelf);
-			Assert.False(Active("Doll/AllBottom"));
-			Assert.False(Active("Doll/PantBottom"));
+			Assert.False(Game.Active("Doll/AllBottom"));
+			Assert.False(Game.Active("Doll/PantBottom"));
 		}
 
 		[Fact]
@@ -198,7 +186,7 @@ namespace Tests
 		{
 			EnterCloset(3);
 			Transform top = Piece("Doll/Top"), left = Piece("Swipers/TopSwiper/LeftDress"), right = Piece("Swipers/TopSwiper/RightDress");
-			Assert.True(Active("Swipers/AllBottomSwiper"));
+			Assert.True(Game.Active("Swipers/AllBottomSwiper"));
 
 			Swipe("TopSwiper", -0.7f);
 			Assert.Same(right, Piece("Doll/Top"));
@@ -206,13 +194,13 @@ namespace Tests
 			Assert.True(left == null);
 			Assert.NotNull(Piece("Swipers/TopSwiper/RightDress"));
 			Assert.Equal("Z", Worn("Top").Substring(5, 1));
-			Assert.False(Active("Swipers/AllBottomSwiper"));
-			Assert.False(Active("Swipers/PantBottomSwiper"));
+			Assert.False(Game.Active("Swipers/AllBottomSwiper"));
+			Assert.False(Game.Active("Swipers/PantBottomSwiper"));
 
 			Swipe("TopSwiper", 1.5f);
 			Assert.Same(top, Piece("Doll/Top"));
 			Assert.Same(right, Piece("Swipers/TopSwiper/RightDress"));
-			Assert.True(Active("Swipers/AllBottomSwiper"));
+			Assert.True(Game.Active("Swipers/AllBottomSwiper"));
 
 			Transform shoe = Piece("Doll/Shoe"), next = Piece("Swipers/ShoeSwiper/RightDress");
 			Swipe("ShoeSwiper", -0.7f);
@@ -227,27 +215,23 @@ namespace Tests
 			Assert.Equal(0f, Engine.FindAny("Swipers/TopSwiper").transform.position.x);
 
 			Session.Tap("Swipers/HeadSwiper");
-			Assert.Equal("d069_1a", SpriteOf("Doll/Head"));
+			Assert.Equal("d069_1a", Game.Sprite("Doll/Head"));
 		}
 
 		/// <summary>
-		/// Swipes the slot one more time than it has items, checking what the doll wears after each.
-		/// The first swipe after arrival may bring the same item again (its first previews sit two
-		/// items away), so a repeat is dropped: the rest must move one item at a time.
+		/// Swipes the slot one more time than it has items: each swipe puts on the next item (the one
+		/// before for a swipe to the right), and `each` checks what the doll wears after it.
 		/// </summary>
 		static void Walk(string swiper, string slot, string[] items, float dx, Action<string> each)
 		{
-			string[] seen = { Worn(slot) };
+			int step = dx < 0 ? 1 : items.Length - 1;
 			for (int i = 0; i <= items.Length; i++)
 			{
+				string next = items[(Array.IndexOf(items, Worn(slot)) + step) % items.Length];
 				Swipe(swiper, dx);
-				string worn = Worn(slot);
-				each(worn);
-				if (seen.Length == 0 || seen[seen.Length - 1] != worn) seen = seen.Concat(new[] { worn }).ToArray();
+				Assert.Equal(next, Worn(slot));
+				each(next);
 			}
-			int step = dx < 0 ? 1 : items.Length - 1;
-			for (int i = 1; i < seen.Length; i++) Assert.Equal(items[(Array.IndexOf(items, seen[i - 1]) + step) % items.Length], seen[i]);
-			Assert.Equal(items.OrderBy(n => n), seen.Distinct().OrderBy(n => n));
 		}
 
 		[Fact]
@@ -262,9 +246,9 @@ namespace Tests
 			{
 				string expected = slots[Array.IndexOf(tops, top)];
 				shown = shown.Concat(new[] { expected }).ToArray();
-				Assert.Equal(expected == "skirts", Active("Swipers/AllBottomSwiper") && Active("Doll/AllBottom"));
-				Assert.Equal(expected == "trousers", Active("Swipers/PantBottomSwiper") && Active("Doll/PantBottom"));
-				Assert.Equal(expected == "none", !Active("Swipers/AllBottomSwiper") && !Active("Swipers/PantBottomSwiper"));
+				Assert.Equal(expected == "skirts", Game.Active("Swipers/AllBottomSwiper") && Game.Active("Doll/AllBottom"));
+				Assert.Equal(expected == "trousers", Game.Active("Swipers/PantBottomSwiper") && Game.Active("Doll/PantBottom"));
+				Assert.Equal(expected == "none", !Game.Active("Swipers/AllBottomSwiper") && !Game.Active("Swipers/PantBottomSwiper"));
 			};
 			Walk("TopSwiper", "Top", tops, -1.5f, bottoms);
 			Walk("TopSwiper", "Top", tops, 1.5f, bottoms);
@@ -280,47 +264,26 @@ namespace Tests
 			foreach (string colour in new[] { "d064_1a", "d064_2a", "d064_0a" })
 			{
 				Session.Tap("Swipers/HeadSwiper");
-				Assert.Equal(colour, SpriteOf("Doll/Head"));
+				Assert.Equal(colour, Game.Sprite("Doll/Head"));
 			}
 
 			Press("Swipers/HeadSwiper", 1, 1, () => { });
-			Assert.Equal("d064_0a", SpriteOf("Doll/Head"));
+			Assert.Equal("d064_0a", Game.Sprite("Doll/Head"));
 
 			// A drag to the right puts on the left preview, the head before this one, from the first
 			// change on.
-			string next = SpriteOf("Swipers/HeadSwiper/LeftDress");
+			string next = Game.Sprite("Swipers/HeadSwiper/LeftDress");
 			Assert.Equal("d071_0a", next);
 			Swipe("HeadSwiper", 1.5f);
-			Assert.Equal(next, SpriteOf("Doll/Head"));
-			Assert.Equal("d070_0a", SpriteOf("Swipers/HeadSwiper/LeftDress"));
-			Assert.Equal(next.Substring(0, 4), SpriteOf("Doll/Body"));
+			Assert.Equal(next, Game.Sprite("Doll/Head"));
+			Assert.Equal("d070_0a", Game.Sprite("Swipers/HeadSwiper/LeftDress"));
+			Assert.Equal(next.Substring(0, 4), Game.Sprite("Doll/Body"));
 			Session.Tap("Swipers/HeadSwiper");
-			Assert.Equal(next.Replace("_0a", "_1a"), SpriteOf("Doll/Head"));
+			Assert.Equal(next.Replace("_0a", "_1a"), Game.Sprite("Doll/Head"));
 		}
 
 		[Fact]
-		public void ItemCarouselShowsTheCategoryAndPutsTheSnappedItemOnTheDoll()
-		{
-			EnterCloset(0);
-			Session.Click(Panel + "ButtonsPanel/DressTypeButton");
-			OpenCategory("DressButtonPanel/ShortTopButton");
-			Assert.True(Active(Items));
-			Assert.False(Active(Panel + "ButtonsPanel"));
-			Assert.Equal(new[] { "t170-Y-A_a", "t190-X-A_a", "t191-X-P_a", "t193-X-A_a" }, Thumbnails());
-
-			// Less than an item: no wrap, the nearest item is the next one.
-			Scroll(-150);
-			Assert.True(Game.RunUntil(() => Worn("Top") == "t193-X-A", 2));
-			Assert.Equal(DollManager.Instance.CurrentSelectedDress, Piece("Doll/Top"));
-
-			Session.Click(Items + "/CloseButton");
-			Session.Execute("wait 1.5");
-			Assert.False(Active(Items));
-			Assert.True(Active(Panel + "ButtonsPanel"));
-		}
-
-		[Fact]
-		public void ItemCarouselListsEachCategoryByName()
+		public void ItemCarouselListsEachCategoryByNameAndPutsTheSnappedItemOnTheDoll()
 		{
 			EnterCloset(0);
 			var categories = new[]
@@ -329,6 +292,7 @@ namespace Tests
 				new { Button = "LongBottomButton", Items = new[] { "b059-P_a", "b061-P_a" } },
 				new { Button = "ShortBottomButton", Items = new[] { "b056-A_a", "b057-A_a", "b058-A_a" } },
 				new { Button = "ShoesButton", Items = new[] { "s073_a", "s078_a", "s080_a", "s084_a", "s085_a", "s086_a" } },
+				new { Button = "ShortTopButton", Items = new[] { "t170-Y-A_a", "t190-X-A_a", "t191-X-P_a", "t193-X-A_a" } },
 				new { Button = "HeadButton", Items = new[] { "d064_0a_a", "d065_0a_a", "d068_0a_a", "d069_0a_a", "d070_0a_a", "d071_0a_a" } },
 			};
 			Session.Click(Panel + "ButtonsPanel/DressTypeButton");
@@ -337,10 +301,18 @@ namespace Tests
 				OpenCategory("DressButtonPanel/" + c.Button);
 				Assert.Equal(c.Items, Thumbnails());
 			}
+			Assert.True(Game.Active(Items));
+			Assert.False(Game.Active(Panel + "ButtonsPanel"));
 
+			// Less than an item: no wrap, the nearest item is the next one.
 			Scroll(-150);
-			Assert.True(Game.RunUntil(() => SpriteOf("Doll/Head") == "d070_0a", 2));
-			Assert.Equal("d070", SpriteOf("Doll/Body"));
+			Assert.True(Game.RunUntil(() => Game.Sprite("Doll/Head") == "d070_0a", 2));
+			Assert.Equal("d070", Game.Sprite("Doll/Body"));
+
+			Session.Click(Items + "/CloseButton");
+			Session.Execute("wait 1.5");
+			Assert.False(Game.Active(Items));
+			Assert.True(Game.Active(Panel + "ButtonsPanel"));
 		}
 
 		[Fact]
@@ -374,12 +346,12 @@ namespace Tests
 			Swipe("ShoeSwiper", -1.5f);
 			Session.Click(Panel + "ColorPickerButton");
 			Engine.RunFrame();
-			Assert.True(Active(Picker));
+			Assert.True(Game.Active(Picker));
 			Swipe("TopSwiper", -1.5f);
-			Assert.False(Active(Picker));
+			Assert.False(Game.Active(Picker));
 
 			Session.Click(Panel + "ColorPickerButton");
-			Assert.True(Active(Picker));
+			Assert.True(Game.Active(Picker));
 			Texture2D texture = new Texture2D(8, 256);
 			for (int y = 0; y < 256; y++)
 			{
@@ -397,8 +369,8 @@ namespace Tests
 			Assert.Equal(new Color(64 / 256f, 0.5f, 192 / 256f, 1), top.color);
 
 			float last = Time.time;
-			Assert.True(Active(Picker));
-			Assert.True(Game.RunUntil(() => !Active(Picker), 5));
+			Assert.True(Game.Active(Picker));
+			Assert.True(Game.RunUntil(() => !Game.Active(Picker), 5));
 			Assert.InRange(Time.time - last, 3.9f, 4.1f);
 		}
 
@@ -419,7 +391,7 @@ namespace Tests
 				Assert.False(music.isPlaying);
 				Assert.False(SoundManager.instance.SoundActive);
 				Assert.Equal(2, PlayerPrefs.GetInt("game_audio"));
-				Assert.Equal("SoundOff", SpriteOf(TopBar + "SoundButton"));
+				Assert.Equal("SoundOff", Game.Sprite(TopBar + "SoundButton"));
 				Assert.DoesNotContain("[audio]", Game.Output(() => Session.Click(TopBar + "MoveButton")));
 				Assert.Equal(0, bar.GetInteger("Topbar"));
 				Session.Click(Panel + "TopButtonsPanel/ToggleTopBarButton");
@@ -430,12 +402,12 @@ namespace Tests
 				Assert.Contains("[audio] play DressingRoom", Game.Output(() => Session.Click(TopBar + "SoundButton")));
 				Assert.True(music.isPlaying);
 				Assert.Equal(1, PlayerPrefs.GetInt("game_audio"));
-				Assert.Equal("SoundOn", SpriteOf(TopBar + "SoundButton"));
+				Assert.Equal("SoundOn", Game.Sprite(TopBar + "SoundButton"));
 
 				Session.Click(TopBar + "SoundButton");
 				Assert.DoesNotContain("[audio]", Game.Output(() => EnterCloset(0)));
 				Assert.Equal(2, PlayerPrefs.GetInt("game_audio"));
-				Assert.Equal("SoundOff", SpriteOf(TopBar + "SoundButton"));
+				Assert.Equal("SoundOff", Game.Sprite(TopBar + "SoundButton"));
 				Assert.Contains("[audio] play DressingRoom", Game.Output(() => Session.Click(TopBar + "SoundButton")));
 				Assert.Equal(1, PlayerPrefs.GetInt("game_audio"));
 
@@ -454,11 +426,11 @@ namespace Tests
 			EnterCloset(0);
 			string[] scene = { "UICanvas", "Swipers", "Doll" };
 			Session.Click("Canvas/PhotoButton");
-			Assert.True(Active("Camera/ScreenShotBg"));
-			Assert.All(scene, path => Assert.False(Active(path)));
+			Assert.True(Game.Active("Camera/ScreenShotBg"));
+			Assert.All(scene, path => Assert.False(Game.Active(path)));
 			Session.Tap("Camera/ScreenShotBg");
-			Assert.True(Active("Camera/ScreenShotBg"));
-			Assert.False(Active("UICanvas"));
+			Assert.True(Game.Active("Camera/ScreenShotBg"));
+			Assert.False(Game.Active("UICanvas"));
 
 			Match saved = Regex.Match(Game.Output(() => Session.Execute("wait 1")), @"\[gallery\] (\S+) (\d+)");
 			Assert.True(saved.Success);
@@ -469,15 +441,15 @@ namespace Tests
 			Assert.Equal(new byte[] { 0, 0, 2, 208, 0, 0, 5, 0 }, png.Skip(16).Take(8).ToArray());
 
 			Session.Tap("Camera/ScreenShotBg");
-			Assert.False(Active("Camera/ScreenShotBg"));
-			Assert.All(scene, path => Assert.True(Active(path)));
-			Assert.True(Active(Panel + "ColorPickerButton"));
+			Assert.False(Game.Active("Camera/ScreenShotBg"));
+			Assert.All(scene, path => Assert.True(Game.Active(path)));
+			Assert.True(Game.Active(Panel + "ColorPickerButton"));
 
 			Session.Click("Canvas/PhotoButton");
 			Session.Execute("wait 1.1");
 			Session.Key(KeyCode.Escape);
-			Assert.False(Active("Camera/ScreenShotBg"));
-			Assert.All(scene, path => Assert.True(Active(path)));
+			Assert.False(Game.Active("Camera/ScreenShotBg"));
+			Assert.All(scene, path => Assert.True(Game.Active(path)));
 			Engine.RunFrame();
 			Assert.Equal("ClosetSceneHD", Application.loadedLevelName);
 		}
@@ -489,9 +461,9 @@ namespace Tests
 			for (int i = 0; i < 2; i++)
 			{
 				Assert.Contains("[screenshot]", Game.Output(() => Session.Click("Canvas/ScreenshotButton")));
-				Assert.False(Active("Canvas"));
+				Assert.False(Game.Active("Canvas"));
 				Session.Tap("ScreenshotOverlay");
-				Assert.True(Active("Canvas"));
+				Assert.True(Game.Active("Canvas"));
 			}
 		}
 
@@ -512,12 +484,12 @@ namespace Tests
 		{
 			EnterCloset(0);
 			Session.Click(TopBar + "InfoButton");
-			Assert.True(Active(Gate));
+			Assert.True(Game.Active(Gate));
 			int[] digits = Game.Prompt(Gate);
 			Assert.Equal(3, digits.Count(d => d >= 0));
 			string output = Game.Output(() => Game.Type(Gate, digits));
 			Assert.Contains("[url] http://shop.example/", output);
-			Assert.False(Active(Gate));
+			Assert.False(Game.Active(Gate));
 		}
 
 		[Fact]
@@ -525,9 +497,9 @@ namespace Tests
 		{
 			EnterCloset(0);
 			Assert.Contains("[audio] play ButtonClick", Game.Output(() => Session.Click(TopBar + "InfoButton")));
-			Assert.True(Active(Gate));
+			Assert.True(Game.Active(Gate));
 			Session.Key(KeyCode.Escape);
-			Assert.False(Active(Gate));
+			Assert.False(Game.Active(Gate));
 			Engine.RunFrame();
 			Assert.Equal("ClosetSceneHD", Application.loadedLevelName);
 			Session.Key(KeyCode.Escape);

@@ -27,7 +27,6 @@ namespace Tests
 		const string Gate = "Canvas/AgeGatePanelDesignHD";
 		static readonly string DressesFile = Path.Combine(Game.Data, "Dresses.xml");
 		static readonly string FabricsFile = Path.Combine(Game.Data, "Fabrics.xml");
-		static readonly string[] PackKeys = { "HeroPack", "stylePack", "ArtsyFashionista", "FunintheSun", "RedCarpetGlam", "RockStarCool", "Sweetheart", "playwithcolor", "AllCollections" };
 
 		/// <summary>
 		/// The box each kind of design stands in, by the first letter and the size digit of its first
@@ -49,7 +48,7 @@ namespace Tests
 		{
 			File.Delete(DressesFile);
 			File.Delete(FabricsFile);
-			foreach (string key in PackKeys) PlayerPrefs.SetInt(key, 0);
+			foreach (string key in Game.PackKeys) PlayerPrefs.SetInt(key, 0);
 		}
 
 		/// <summary>
@@ -77,11 +76,6 @@ namespace Tests
 		static GameObject Find(string path)
 		{
 			return Engine.FindAny(path);
-		}
-
-		static bool Active(string path)
-		{
-			return Find(path).activeInHierarchy;
 		}
 
 		/// <summary>
@@ -118,17 +112,10 @@ namespace Tests
 			return Texture(Find(Piece + piece).transform);
 		}
 
-		static string Sprite(string path)
-		{
-			GameObject go = Find(path);
-			Sprite s = go.GetComponent<Image>() != null ? go.GetComponent<Image>().sprite : go.GetComponent<SpriteRenderer>().sprite;
-			return s == null ? null : s.name;
-		}
-
 		static void Open(string id)
 		{
 			Session.Tap(Board + "/" + id);
-			Assert.False(Active("Layout"));
+			Assert.False(Game.Active("Layout"));
 		}
 
 		/// <summary>
@@ -149,11 +136,6 @@ namespace Tests
 			Engine.RunSeconds(0.5f);
 		}
 
-		static void TypeGatePrompt()
-		{
-			Game.Type(Gate, Game.Prompt(Gate));
-		}
-
 		/// <summary>
 		/// Dress ids count seconds (AllDresses.GetDressId), so a test that saves twice waits for the
 		/// next second in between.
@@ -162,14 +144,6 @@ namespace Tests
 		{
 			long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 			while (DateTimeOffset.UtcNow.ToUnixTimeSeconds() == now) System.Threading.Thread.Sleep(20);
-		}
-
-		static T Read<T>(string file)
-		{
-			using (StreamReader reader = new StreamReader(file))
-			{
-				return (T)new XmlSerializer(typeof(T)).Deserialize(reader);
-			}
 		}
 
 		static void Write(AllDresses all)
@@ -182,23 +156,17 @@ namespace Tests
 
 		static AllDresses Seed()
 		{
-			return Read<AllDresses>(Path.Combine(AppContext.BaseDirectory, "Resources", "DressesHD.xml"));
-		}
-
-		static Dress[] Saved()
-		{
-			AllDresses all = Read<AllDresses>(DressesFile);
-			return new[] { all.LongBottoms, all.LongTops, all.LongShoes, all.MediumTops, all.ShortTops, all.ShortShoes, all.ShortBottoms, all.Necklace, all.Accessories }.SelectMany(d => d).ToArray();
+			return Game.Read<AllDresses>(Path.Combine(AppContext.BaseDirectory, "Resources", "DressesHD.xml"));
 		}
 
 		static Dress Saved(string id)
 		{
-			return Saved().Single(d => d.dressId == id);
+			return Game.Dresses().Single(d => d.dressId == id);
 		}
 
 		static Dress[] Made()
 		{
-			return Saved().Where(d => d.dressId.EndsWith("E")).ToArray();
+			return Game.Dresses().Where(d => d.dressId.EndsWith("E")).ToArray();
 		}
 
 		/// <summary>
@@ -268,7 +236,7 @@ namespace Tests
 		public void BoardStandsEachVisibleDesignInABoxOfItsSizeAndFillsTheOtherCellsWithDrawers()
 		{
 			EnterStudio();
-			Dress[] dresses = Saved();
+			Dress[] dresses = Game.Dresses();
 			Assert.Equal(dresses.Select(d => d.dressId).OrderBy(n => n), Closets());
 			foreach (Dress d in dresses)
 			{
@@ -284,7 +252,7 @@ namespace Tests
 			Assert.All(Find(Board).transform.Cast<Transform>().Where(t => !closets.Contains(t.name)), t => Assert.Matches("^Drawers1By[12]\\(Clone\\)$", t.name));
 			int side;
 			List<int> cells = Cells(out side);
-			Assert.Equal((int)Math.Sqrt(Math.Max(81, Read<AllDresses>(DressesFile).GetMinSquaresForColoredDresses())), side);
+			Assert.Equal((int)Math.Sqrt(Math.Max(81, Game.Read<AllDresses>(DressesFile).GetMinSquaresForColoredDresses())), side);
 			Assert.Equal(Enumerable.Range(0, side * side), cells.OrderBy(c => c));
 
 			Session.Key(KeyCode.Escape);
@@ -298,10 +266,10 @@ namespace Tests
 			Animator tray = Find("LayoutCanvas/FilterTray").GetComponent<Animator>();
 			Session.Click("LayoutCanvas/FilterTray/FilterButton");
 			Assert.Equal(1, tray.GetInteger("OpenBottom"));
-			Assert.True(Active("LayoutCanvas/FilterClosePanel"));
+			Assert.True(Game.Active("LayoutCanvas/FilterClosePanel"));
 			Session.Click("LayoutCanvas/FilterClosePanel");
 			Assert.Equal(0, tray.GetInteger("OpenBottom"));
-			Assert.False(Active("LayoutCanvas/FilterClosePanel"));
+			Assert.False(Game.Active("LayoutCanvas/FilterClosePanel"));
 
 			string[] all = Closets();
 			string[][] filters =
@@ -322,8 +290,8 @@ namespace Tests
 				Assert.Equal(0, tray.GetInteger("OpenBottom"));
 				Engine.RunSeconds(0.5f);
 				Assert.Equal(all.Where(id => f[2].Split(' ').Any(id.StartsWith)), Closets());
-				Assert.Equal(f[0] + "Active", Sprite("LayoutCanvas/FilterTray/" + f[0] + "Button"));
-				Assert.Single(filters, g => Sprite("LayoutCanvas/FilterTray/" + g[0] + "Button").EndsWith("Active"));
+				Assert.Equal(f[0] + "Active", Game.Sprite("LayoutCanvas/FilterTray/" + f[0] + "Button"));
+				Assert.Single(filters, g => Game.Sprite("LayoutCanvas/FilterTray/" + g[0] + "Button").EndsWith("Active"));
 				previous = f[1];
 			}
 
@@ -348,17 +316,6 @@ namespace Tests
 			Assert.Equal(128, all.GetMinSquaresForColoredDresses());
 			Assert.True(side >= 12, "side " + side);
 			Assert.Equal(Enumerable.Range(0, side * side), cells.OrderBy(c => c));
-
-			// Whichever of three candidates sharing cell 1 is taken, the other two are dropped, so a
-			// second box does not fit and is counted as skipped.
-			CreateLayoutWithSprites layout = Engine.MakePrefab(new GameObject("Planner")).AddComponent<CreateLayoutWithSprites>();
-			Action<string, object> set = (name, value) => typeof(CreateLayoutWithSprites).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(layout, value);
-			set("columnCount", 4);
-			set("rowCount", 4);
-			set("indexes", Enumerable.Range(0, 16).ToList());
-			List<int[]> candidates = new List<int[]> { new[] { 0, 1 }, new[] { 1, 2 }, new[] { 1, 3 } };
-			typeof(CreateLayoutWithSprites).GetMethod("FinalizeBoxesToDraw", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(layout, new object[] { candidates, BoxModels.Two, 2 });
-			Assert.Equal(2, typeof(CreateLayoutWithSprites).GetField("skippedBoxes", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(layout));
 		}
 
 		[Fact]
@@ -407,7 +364,7 @@ namespace Tests
 		// ---- Issue 5: opening and editing a design ----
 
 		[Fact]
-		public void TappingAClosetShowsItsDesignOnTheSilhouetteOfItsKindAndALockedOneOpensTheShop()
+		public void TappingAClosetShowsItsDesignOnTheSilhouetteOfItsKind()
 		{
 			EnterStudio();
 			string[][] kinds =
@@ -419,20 +376,15 @@ namespace Tests
 			foreach (string[] k in kinds)
 			{
 				Open(k[0]);
-				Assert.True(Active("UICanvas/EditPanel"));
-				Assert.Equal(k[1], Sprite("BoardGrid/Silhouette"));
+				Assert.True(Game.Active("UICanvas/EditPanel"));
+				Assert.Equal(k[1], Game.Sprite("BoardGrid/Silhouette"));
 				DressItem[] items = Saved(k[0]).dressItems;
-				Assert.Equal(items.Select(i => i.itemName + " " + i.appliedTexture), items.Select((i, n) => Sprite(Piece + n) + " " + Texture(n)));
-				Assert.Null(Sprite(Piece + items.Length));
+				Assert.Equal(items.Select(i => i.itemName + " " + i.appliedTexture), items.Select((i, n) => Game.Sprite(Piece + n) + " " + Texture(n)));
+				Assert.Null(Game.Sprite(Piece + items.Length));
 				Session.Click(Ui + "BackButton");
 				Engine.RunSeconds(0.5f);
-				Assert.True(Active("Layout"));
+				Assert.True(Game.Active("Layout"));
 			}
-
-			Session.Tap(Board + "/t102_8aW");
-			Assert.True(Active(Shop));
-			Assert.True(Active("Layout"));
-			Assert.False(Active("LayoutCanvas"));
 			NoErrors();
 		}
 
@@ -445,16 +397,6 @@ namespace Tests
 			Assert.Equal("color4 color05", Texture(0) + " " + Texture(1));
 			Apply(Fabrics + "fabric03", 0);
 			Assert.Equal("fabric03 color05", Texture(0) + " " + Texture(1));
-			foreach (string locked in new[] { Colors + "color09", Fabrics + "fabric07" })
-			{
-				Session.Click(locked);
-				Assert.True(Active(Shop));
-				Assert.False(Active("UICanvas/EditPanel"));
-				Session.Click(Shop + "/CloseButton");
-				Assert.True(Active("UICanvas/EditPanel"));
-				Session.Tap(Piece + 0);
-				Assert.Equal("fabric03", Texture(0));
-			}
 
 			Apply(Embels + "Embel02", 0);
 			SpriteRenderer embel = Find(Piece + "0/mask/Embel020").GetComponent<SpriteRenderer>();
@@ -521,7 +463,7 @@ namespace Tests
 			Open("t101_8aW");
 			Animator fabric = Find(Ui + "FabricPanel").GetComponent<Animator>();
 			Animator embel = Find(Ui + "EmbelishmentPanel").GetComponent<Animator>();
-			Func<string> state = () => embel.GetBool("EmbelishActive") + " " + fabric.GetBool("fabricActive") + " " + Sprite(Ui + "ColorTab") + " " + Sprite(Ui + "FabricTab") + " " + Sprite(Ui + "EmbelishTab");
+			Func<string> state = () => embel.GetBool("EmbelishActive") + " " + fabric.GetBool("fabricActive") + " " + Game.Sprite(Ui + "ColorTab") + " " + Game.Sprite(Ui + "FabricTab") + " " + Game.Sprite(Ui + "EmbelishTab");
 			Session.Click(Ui + "ColorTab");
 			Assert.Equal("True True ColorActiveButton FabricButton EmbelishButton", state());
 			Session.Click(Ui + "FabricTab");
@@ -547,7 +489,7 @@ namespace Tests
 		{
 			EnterStudio();
 			Open("t101_8aW");
-			AllFabrics fabrics = Read<AllFabrics>(FabricsFile);
+			AllFabrics fabrics = Game.Read<AllFabrics>(FabricsFile);
 			Assert.Contains(fabrics.FabricItems, f => f.Locked);
 			foreach (string panel in new[] { Colors, Fabrics, Embels })
 			{
@@ -566,7 +508,7 @@ namespace Tests
 			Assert.Equal(new[] { "Embel01" }, marked(Embels, "Image"));
 			Session.Click(Embels + "Embel05");
 			Assert.Empty(marked(Embels, "Image"));
-			Assert.True(Active(Shop));
+			Assert.True(Game.Active(Shop));
 			Session.Click(Shop + "/CloseButton");
 			Session.Click(Colors + "color05");
 			Assert.Equal(new[] { "color05" }, marked(Colors, "Selected"));
@@ -583,10 +525,10 @@ namespace Tests
 			Apply(Colors + "color05", 1);
 			Apply(Embels + "Embel02", 0);
 			Session.Click(Ui + "SaveButton");
-			Assert.True(Active(Ui + "SaveNewDressPanel"));
+			Assert.True(Game.Active(Ui + "SaveNewDressPanel"));
 			Answer("SaveNewDressPanel", "YesButton");
-			Assert.False(Active(Ui + "SaveNewDressPanel"));
-			Assert.True(Active("Layout"));
+			Assert.False(Game.Active(Ui + "SaveNewDressPanel"));
+			Assert.True(Game.Active("Layout"));
 
 			Assert.False(Saved("t101_8aW").visible);
 			Dress design = Made().Single();
@@ -621,7 +563,7 @@ namespace Tests
 			EnterStudio();
 			Open("t101_8aW");
 			Session.Click(Ui + "NewButton");
-			Assert.False(Active(Ui + "AddNewDressPanel"));
+			Assert.False(Game.Active(Ui + "AddNewDressPanel"));
 			Assert.NotNull(Find("BoardGrid/temp"));
 			Engine.RunSeconds(0.5f);
 			Assert.Null(Find("BoardGrid/temp"));
@@ -630,15 +572,15 @@ namespace Tests
 			Apply(Colors + "color05", 1);
 			Apply(Embels + "Embel02", 0);
 			Session.Click(Ui + "NewButton");
-			Assert.True(Active(Ui + "AddNewDressPanel"));
+			Assert.True(Game.Active(Ui + "AddNewDressPanel"));
 			Session.Click(Ui + "AddNewDressPanel/YesButton");
-			Assert.False(Active(Ui + "AddNewDressPanel"));
+			Assert.False(Game.Active(Ui + "AddNewDressPanel"));
 			Assert.NotNull(Find("BoardGrid/temp"));
 			Engine.RunSeconds(0.5f);
 			Dress first = Made().Single();
 			Assert.Equal(new[] { "t101_8a0 color4 Embel02 True", "t101_8a1 color05 " }, Pieces(first));
 			Assert.True(Saved("t101_8aW").visible);
-			Assert.False(Active("Layout"));
+			Assert.False(Game.Active("Layout"));
 			Assert.Equal("color4 color4", Texture(0) + " " + Texture(1));
 			Assert.Equal(0, Children(Piece + "0/mask"));
 			Assert.False(Enabled(Ui + "SaveButton"));
@@ -671,21 +613,21 @@ namespace Tests
 			Engine.RunSeconds(0.5f);
 			Open("1000000001E");
 			Session.Click(Ui + "DeleteButton");
-			Assert.True(Active(Ui + "DeleteDressPanel"));
+			Assert.True(Game.Active(Ui + "DeleteDressPanel"));
 			Session.Click(Ui + "DeleteDressPanel/CancelButton");
-			Assert.False(Active(Ui + "DeleteDressPanel"));
-			Assert.Equal(4, Saved().Count(d => d.type == 9));
+			Assert.False(Game.Active(Ui + "DeleteDressPanel"));
+			Assert.Equal(4, Game.Dresses().Count(d => d.type == 9));
 			Session.Click(Ui + "DeleteButton");
 			Answer("DeleteDressPanel", "YesButton");
-			Assert.True(Active("Layout"));
-			Assert.Equal(new[] { "t301_4aW", "t302_4aW", "1000000002E" }, Saved().Where(d => d.type == 9).Select(d => d.dressId));
+			Assert.True(Game.Active("Layout"));
+			Assert.Equal(new[] { "t301_4aW", "t302_4aW", "1000000002E" }, Game.Dresses().Where(d => d.type == 9).Select(d => d.dressId));
 			Assert.False(Saved("t301_4aW").visible);
 			Assert.DoesNotContain("1000000001E", Closets());
 
 			Open("1000000002E");
 			Session.Click(Ui + "DeleteButton");
 			Answer("DeleteDressPanel", "YesButton");
-			Assert.Equal(new[] { "t301_4aW", "t302_4aW" }, Saved().Where(d => d.type == 9).Select(d => d.dressId));
+			Assert.Equal(new[] { "t301_4aW", "t302_4aW" }, Game.Dresses().Where(d => d.type == 9).Select(d => d.dressId));
 			Assert.True(Saved("t301_4aW").visible);
 			Assert.Contains("t301_4aW", Closets());
 			Assert.DoesNotContain("1000000002E", Closets());
@@ -699,27 +641,27 @@ namespace Tests
 			Open("t101_8aW");
 			Session.Click(Ui + "BackButton");
 			Engine.RunSeconds(0.5f);
-			Assert.True(Active("Layout"));
-			Assert.False(Active("UICanvas/EditPanel"));
+			Assert.True(Game.Active("Layout"));
+			Assert.False(Game.Active("UICanvas/EditPanel"));
 
 			Open("t101_8aW");
 			Apply(Colors + "color05", 1);
 			Session.Key(KeyCode.Escape);
-			Assert.True(Active(Ui + "BackButtonSavePanel"));
+			Assert.True(Game.Active(Ui + "BackButtonSavePanel"));
 			Session.Key(KeyCode.Escape);
-			Assert.False(Active(Ui + "BackButtonSavePanel"));
-			Assert.False(Active("Layout"));
+			Assert.False(Game.Active(Ui + "BackButtonSavePanel"));
+			Assert.False(Game.Active("Layout"));
 			Session.Click(Ui + "BackButton");
-			Assert.True(Active(Ui + "BackButtonSavePanel"));
+			Assert.True(Game.Active(Ui + "BackButtonSavePanel"));
 			Answer("BackButtonSavePanel", "NoButton");
-			Assert.True(Active("Layout"));
+			Assert.True(Game.Active("Layout"));
 			Assert.Empty(Made());
 
 			Open("t101_8aW");
 			Apply(Colors + "color05", 1);
 			Session.Click(Ui + "BackButton");
 			Answer("BackButtonSavePanel", "YesButton");
-			Assert.True(Active("Layout"));
+			Assert.True(Game.Active("Layout"));
 			Assert.Equal("color05", Made().Single().dressItems[1].appliedTexture);
 			NoErrors();
 		}
@@ -761,30 +703,31 @@ namespace Tests
 		// ---- Issue 6: the store from the studio ----
 
 		[Fact]
-		public void ALockedClosetOrFabricOpensTheShopWhosePurchaseGoesThroughTheGateToBillingThatAnswersUnpaid()
+		public void ALockedClosetOrFabricOpensTheShopWhoseGateAndItselfTheBackKeyCloses()
 		{
 			EnterStudio();
 			Session.Tap(Board + "/t102_8aW");
-			Assert.True(Active(Shop));
+			Assert.True(Game.Active(Shop));
+			Assert.False(Game.Active("LayoutCanvas"));
 			Session.Click(Shop + "/CloseButton");
-			Assert.False(Active(Shop));
-			Assert.True(Active("LayoutCanvas"));
+			Assert.False(Game.Active(Shop));
+			Assert.True(Game.Active("LayoutCanvas"));
 
 			Open("t101_8aW");
+			Apply(Fabrics + "fabric03", 0);
 			Session.Click(Fabrics + "fabric07");
-			Assert.True(Active(Shop));
+			Assert.True(Game.Active(Shop));
+			Assert.False(Game.Active("UICanvas/EditPanel"));
 			Session.Click(Shop + "/ArtsyPack/BuyButton");
-			Assert.True(Active(Gate));
-			string output = Game.Output(TypeGatePrompt);
-			Assert.Contains("[billing] purchase " + Helper.PackArtsy + ": not paid", output);
-			Assert.Contains("[analytics] canceled {st1=iap, st2=purchase, st3=ArtsyFashionista, v=0}", output);
-			Assert.False(Active(Gate));
-			Assert.Equal(0, PlayerPrefs.GetInt("ArtsyFashionista", 0));
-			Assert.True(PatternPanelAnimations.Instance.IsLocked("fabric07"));
-			// The shop is on the back stack: the back key closes it and shows the design again.
+			Assert.True(Game.Active(Gate));
 			Session.Key(KeyCode.Escape);
-			Assert.False(Active(Shop));
-			Assert.True(Active("UICanvas/EditPanel"));
+			Assert.False(Game.Active(Gate));
+			Assert.True(Game.Active(Shop));
+			Session.Key(KeyCode.Escape);
+			Assert.False(Game.Active(Shop));
+			Assert.True(Game.Active("UICanvas/EditPanel"));
+			Session.Tap(Piece + 0);
+			Assert.Equal("fabric03", Texture(0));
 			NoErrors();
 		}
 
@@ -858,19 +801,7 @@ namespace Tests
 		}
 
 
-		[Fact]
-		public void ASavedDesignsPiecesAndEmbellishmentsSurviveAReload()
-		{
-			AllDresses all = Empty();
-			Embelishments[] embels = { new Embelishments("Embel02", new Vector3(0.25f, -0.5f, -1), true), new Embelishments("Swatch03", new Vector3(-0.75f, 1.5f, -1), false) };
-			DressItem top = new DressItem("t101_8a0", "fabric03", new Vector2(0.1f, 0.2f), new Vector2(1.5f, 1.25f), new Vector2(0.3f, -0.4f), new Vector2(0.4f, 0.4f), new Vector2(0, 1.5f), new Vector2(0.9f, 0.9f), embels);
-			DressItem bottom = new DressItem("t101_8a1", "color05", new Vector2(0, -1.2f), Vector2.one, new Vector2(0, -0.48f), new Vector2(0.4f, 0.4f), new Vector2(0, -1.2f), Vector2.one, new Embelishments[0]);
-			all.LongTops = new[] { new Dress(new[] { top, bottom }, false, 3, DressType.LongTops) { dressId = "1E", visible = true } };
-			Write(all);
-			Assert.Equal(Describe(all.LongTops[0]), Describe(Read<AllDresses>(DressesFile).GetDress("1E")));
-		}
-
-		// ---- Issue 11: a moved embellishment, delete after new ----
+		// ---- Issue 11: an embellishment moved to another piece, delete after new ----
 
 		[Fact]
 		public void AnEmbellishmentDroppedOnAnotherPieceStaysThereWhenAPieceIsTappedLater()

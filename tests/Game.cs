@@ -2,6 +2,8 @@
 // every test runs in the one "Game" collection, one after another.
 using System;
 using System.IO;
+using System.Linq;
+using System.Xml.Serialization;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -35,6 +37,43 @@ namespace Tests
 				BackButtonPress back = root.GetComponent<BackButtonPress>();
 				if (back != null && back != BackButtonPress.Instance) UnityEngine.Object.Destroy(root);
 			}
+		}
+
+		public static readonly string[] PackKeys = { "HeroPack", "stylePack", "ArtsyFashionista", "FunintheSun", "RedCarpetGlam", "RockStarCool", "Sweetheart", "playwithcolor", "AllCollections" };
+
+		public static bool Active(string path)
+		{
+			return Engine.FindAny(path).activeInHierarchy;
+		}
+
+		/// <summary>
+		/// The name of the sprite that the Image or SpriteRenderer at that path shows, or null.
+		/// </summary>
+		public static string Sprite(string path)
+		{
+			GameObject go = Engine.FindAny(path);
+			Sprite s = go.GetComponent<SpriteRenderer>() != null ? go.GetComponent<SpriteRenderer>().sprite : go.GetComponent<UnityEngine.UI.Image>().sprite;
+			return s == null ? null : s.name;
+		}
+
+		/// <summary>
+		/// A data file as XmlSerializer reads it; a relative path is under the data folder.
+		/// </summary>
+		public static T Read<T>(string file)
+		{
+			using (StreamReader reader = new StreamReader(Path.Combine(Data, file)))
+			{
+				return (T)new XmlSerializer(typeof(T)).Deserialize(reader);
+			}
+		}
+
+		/// <summary>
+		/// Every dress that Dresses.xml holds.
+		/// </summary>
+		public static Dress[] Dresses()
+		{
+			AllDresses all = Read<AllDresses>("Dresses.xml");
+			return new[] { all.LongBottoms, all.LongTops, all.LongShoes, all.MediumTops, all.ShortTops, all.ShortShoes, all.ShortBottoms, all.Necklace, all.Accessories }.SelectMany(d => d).ToArray();
 		}
 
 		static readonly string[] Words = { "zero", "one", "two", "three", "four", "five", "six", "seven", "eight", "nine" };

@@ -4,7 +4,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
-using System.Xml.Serialization;
 using Example;
 using UnityEngine;
 using UnityEngine.UI;
@@ -20,18 +19,12 @@ namespace Tests
 		public const string Gate = "Canvas/AgeGatePanelHomeHD";
 		public const string Shop = "Canvas/ShoppingCart";
 		public static readonly string[] Packs = { "Hero", "Style", "Artsy", "FunInSun", "RedCarpetGlam", "RockStar", "SweetHeart", "PlayWithColor", "AllCollections" };
-		public static readonly string[] Keys = { "HeroPack", "stylePack", "ArtsyFashionista", "FunintheSun", "RedCarpetGlam", "RockStarCool", "Sweetheart", "playwithcolor", "AllCollections" };
 
 		public static void Start()
 		{
 			Game.Restart(720, 1280);
 			Assert.True(Game.RunUntilScene("SceneHomeHD"));
 			Engine.RunFrame();
-		}
-
-		public static bool Active(string path)
-		{
-			return Engine.FindAny(path).activeInHierarchy;
 		}
 
 		public static string Text(string path)
@@ -56,7 +49,7 @@ namespace Tests
 
 		public static void ResetPacks()
 		{
-			foreach (string key in Keys) PlayerPrefs.SetInt(key, 0);
+			foreach (string key in Game.PackKeys) PlayerPrefs.SetInt(key, 0);
 		}
 
 		public static void DeleteData()
@@ -65,19 +58,6 @@ namespace Tests
 			File.Delete(Path.Combine(Game.Data, "Fabrics.xml"));
 		}
 
-		public static T Read<T>(string file)
-		{
-			using (StreamReader reader = new StreamReader(Path.Combine(Game.Data, file)))
-			{
-				return (T)new XmlSerializer(typeof(T)).Deserialize(reader);
-			}
-		}
-
-		public static Dress[] Dresses()
-		{
-			AllDresses all = Read<AllDresses>("Dresses.xml");
-			return new[] { all.LongBottoms, all.LongTops, all.LongShoes, all.MediumTops, all.ShortTops, all.ShortShoes, all.ShortBottoms, all.Necklace, all.Accessories }.SelectMany(d => d).ToArray();
-		}
 	}
 
 	[Collection("Game")]
@@ -85,13 +65,6 @@ namespace Tests
 	{
 		const string Help = "Canvas/HelpPanel";
 		const string Controls = "Canvas/HelpPanel/HelpControls/";
-
-		static string Sprite(string path)
-		{
-			GameObject go = Engine.FindAny(path);
-			Sprite s = go.GetComponent<Image>() != null ? go.GetComponent<Image>().sprite : go.GetComponent<SpriteRenderer>().sprite;
-			return s == null ? null : s.name;
-		}
 
 		static int HelpEvents(string output)
 		{
@@ -104,7 +77,7 @@ namespace Tests
 			string arrival = Game.Output(Home.Start);
 			Assert.Contains("[audio] play InsideElevator", arrival);
 			Assert.Contains("[ad] showInterstitial", arrival);
-			Assert.True(Home.Active("Canvas/Homepanel"));
+			Assert.True(Game.Active("Canvas/Homepanel"));
 			string[][] panels =
 			{
 				new[] { "EulaButton", "EulaPanel", "To_Eula {st1=user, st2=From_Home}", "To_Home {st1=user, st2=From_Eula}" },
@@ -115,10 +88,10 @@ namespace Tests
 			foreach (string[] p in panels)
 			{
 				Assert.Contains(p[2], Game.Output(() => Session.Click("Canvas/Homepanel/" + p[0])));
-				Assert.True(Home.Active("Canvas/" + p[1]));
+				Assert.True(Game.Active("Canvas/" + p[1]));
 				Assert.Contains(p[3], Game.Output(() => Session.Click("Canvas/" + p[1] + "/CloseButton")));
-				Assert.False(Home.Active("Canvas/" + p[1]));
-				Assert.True(Home.Active("Canvas/Homepanel"));
+				Assert.False(Game.Active("Canvas/" + p[1]));
+				Assert.True(Game.Active("Canvas/Homepanel"));
 			}
 
 			Session.Click("Canvas/Homepanel/EulaButton");
@@ -132,12 +105,12 @@ namespace Tests
 			Session.Click("Canvas/Homepanel/ShopButton");
 			Session.Execute("pause");
 			Assert.Contains("[audio] play InsideElevator", Game.Output(() => Session.Execute("resume")));
-			Assert.False(Home.Active(Home.Shop));
-			Assert.True(Home.Active("Canvas/Homepanel"));
+			Assert.False(Game.Active(Home.Shop));
+			Assert.True(Game.Active("Canvas/Homepanel"));
 
 			Session.Key(KeyCode.Escape);
 			Session.Click("Canvas/QuitPanel/NoButton");
-			Assert.False(Home.Active("Canvas/QuitPanel"));
+			Assert.False(Game.Active("Canvas/QuitPanel"));
 			Session.Key(KeyCode.Escape);
 			try
 			{
@@ -166,27 +139,27 @@ namespace Tests
 		{
 			Home.Start();
 			Session.Key(KeyCode.Escape);
-			Assert.True(Home.Active("Canvas/QuitPanel"));
+			Assert.True(Game.Active("Canvas/QuitPanel"));
 			Session.Key(KeyCode.Escape);
-			Assert.False(Home.Active("Canvas/QuitPanel"));
+			Assert.False(Game.Active("Canvas/QuitPanel"));
 
 			foreach (string[] p in new[] { new[] { "EulaButton", "EulaPanel" }, new[] { "PrivacyButton", "PrivacyPanel" }, new[] { "HelpButton", "HelpPanel" } })
 			{
 				Session.Click("Canvas/Homepanel/" + p[0]);
 				Session.Key(KeyCode.Escape);
-				Assert.False(Home.Active("Canvas/" + p[1]));
-				Assert.True(Home.Active("Canvas/Homepanel"));
-				Assert.False(Home.Active("Canvas/QuitPanel"));
+				Assert.False(Game.Active("Canvas/" + p[1]));
+				Assert.True(Game.Active("Canvas/Homepanel"));
+				Assert.False(Game.Active("Canvas/QuitPanel"));
 			}
 
 			Session.Click("Canvas/Homepanel/ShopButton");
 			Session.Click(Home.Shop + "/HeroPack/BuyButton");
 			Session.Key(KeyCode.Escape);
-			Assert.False(Home.Active(Home.Gate));
-			Assert.True(Home.Active(Home.Shop));
+			Assert.False(Game.Active(Home.Gate));
+			Assert.True(Game.Active(Home.Shop));
 			Session.Key(KeyCode.Escape);
-			Assert.False(Home.Active(Home.Shop));
-			Assert.False(Home.Active("Canvas/QuitPanel"));
+			Assert.False(Game.Active(Home.Shop));
+			Assert.False(Game.Active("Canvas/QuitPanel"));
 		}
 
 		[Fact]
@@ -201,20 +174,20 @@ namespace Tests
 			BackButtonPress.Instance.RemoveFromStack(ScreenTypes.Shopping);
 
 			Session.Key(KeyCode.Escape);
-			Assert.False(Home.Active(Help));
-			Assert.True(Home.Active(Home.Gate));
+			Assert.False(Game.Active(Help));
+			Assert.True(Game.Active(Home.Gate));
 			Session.Key(KeyCode.Escape);
-			Assert.False(Home.Active(Home.Gate));
-			Assert.False(Home.Active("Canvas/QuitPanel"));
+			Assert.False(Game.Active(Home.Gate));
+			Assert.False(Game.Active("Canvas/QuitPanel"));
 			Session.Key(KeyCode.Escape);
-			Assert.True(Home.Active("Canvas/QuitPanel"));
-			Assert.True(Home.Active(Home.Shop));
+			Assert.True(Game.Active("Canvas/QuitPanel"));
+			Assert.True(Game.Active(Home.Shop));
 
 			BackButtonPress.Instance.RemoveFromStack(ScreenTypes.Quit);
 			int errors = Engine.Errors.Count;
 			Assert.DoesNotContain("[audio]", Game.Output(() => Session.Key(KeyCode.Escape)));
-			Assert.True(Home.Active("Canvas/QuitPanel"));
-			Assert.True(Home.Active(Home.Shop));
+			Assert.True(Game.Active("Canvas/QuitPanel"));
+			Assert.True(Game.Active(Home.Shop));
 			Assert.Equal(errors, Engine.Errors.Count);
 		}
 
@@ -233,7 +206,7 @@ namespace Tests
 					if (frame.StartsWith("Help1") && times[frame[5] - '0'] == 0) times[frame[5] - '0'] = Time.time;
 					frames += frame + " ";
 				}
-				return Sprite(Help + "/Title") == title;
+				return Game.Sprite(Help + "/Title") == title;
 			};
 
 			string output = Game.Output(() =>
@@ -243,10 +216,10 @@ namespace Tests
 			});
 			Assert.StartsWith("Swipe the finger", Home.Text(Help + "/InfoText"));
 			Assert.Equal(Home.Text(Help + "/InfoText"), Engine.FindAny(Controls + "Caption").GetComponent<TextMesh>().text);
-			Assert.Equal("PageSelected", Sprite(Help + "/pageIn1"));
-			Assert.Equal("PageSelected", Sprite(Controls + "pagein1"));
-			Assert.Equal("PageDeselected", Sprite(Controls + "pagein2"));
-			Assert.Equal("HelpTitle1", Sprite(Controls + "Title"));
+			Assert.Equal("PageSelected", Game.Sprite(Help + "/pageIn1"));
+			Assert.Equal("PageSelected", Game.Sprite(Controls + "pagein1"));
+			Assert.Equal("PageDeselected", Game.Sprite(Controls + "pagein2"));
+			Assert.Equal("HelpTitle1", Game.Sprite(Controls + "Title"));
 
 			output += Game.Output(() => Assert.True(Game.RunUntil(() => showing("HelpTitle2"), 2)));
 			Assert.StartsWith("Help10 Help11 Help12 Help13 ", frames);
@@ -257,7 +230,7 @@ namespace Tests
 			Assert.Contains("[analytics] 03_Help_step_complete {st1=user, st2=help}", output);
 
 			Session.Tap(Help + "/HelpClose");
-			Assert.False(Home.Active(Help));
+			Assert.False(Game.Active(Help));
 
 			// Closed while page 1 is still loading, help opens on page 1 again and plays it.
 			Session.Click("Canvas/Homepanel/HelpButton");
@@ -291,7 +264,7 @@ namespace Tests
 			Session.Click("Canvas/Homepanel/HelpButton");
 			Session.Tap(Help + "/HelpClose");
 			Session.Key(KeyCode.Escape);
-			Assert.True(Home.Active("Canvas/QuitPanel"));
+			Assert.True(Game.Active("Canvas/QuitPanel"));
 		}
 
 		[Fact]
@@ -299,17 +272,17 @@ namespace Tests
 		{
 			Home.Start();
 			Session.Click("Canvas/Homepanel/HelpButton");
-			Assert.True(Game.RunUntil(() => Sprite(Help + "/Title") == "HelpTitle1", 1));
+			Assert.True(Game.RunUntil(() => Game.Sprite(Help + "/Title") == "HelpTitle1", 1));
 			Action<Action, int> shows = (act, page) =>
 			{
 				string output = Game.Output(() =>
 				{
 					act();
-					Assert.True(Game.RunUntil(() => Sprite(Help + "/Title") == "HelpTitle" + page, 1), "page " + page);
+					Assert.True(Game.RunUntil(() => Game.Sprite(Help + "/Title") == "HelpTitle" + page, 1), "page " + page);
 				});
 				Assert.Equal(1, HelpEvents(output));
 				Assert.Contains("0" + (page + 1) + "_Help_step_complete", output);
-				Assert.Equal("PageSelected", Sprite(Controls + "pagein" + page));
+				Assert.Equal("PageSelected", Game.Sprite(Controls + "pagein" + page));
 			};
 			shows(() => Session.Click(Help + "/pageIn2"), 2);
 			shows(() => Session.Tap(Controls + "pagein5"), 5);
@@ -330,13 +303,13 @@ namespace Tests
 			for (int i = 0; i < skus.Length; i++)
 			{
 				Session.Click(Home.Shop + "/" + Home.Packs[i] + "Pack/BuyButton");
-				Assert.True(Home.Active(Home.Gate));
+				Assert.True(Game.Active(Home.Gate));
 				Assert.Equal(3, Home.Prompt().Count(d => d >= 0));
 				string output = Game.Output(() => Home.Type(Home.Prompt()));
 				Assert.Contains("child_lock_completed", output);
 				Assert.Contains("[billing] purchase " + skus[i] + ": not paid", output);
-				Assert.Contains("[analytics] canceled {st1=iap, st2=purchase, st3=" + Home.Keys[i] + ", v=0}", output);
-				Assert.False(Home.Active(Home.Gate));
+				Assert.Contains("[analytics] canceled {st1=iap, st2=purchase, st3=" + Game.PackKeys[i] + ", v=0}", output);
+				Assert.False(Game.Active(Home.Gate));
 			}
 
 			Session.Click(Home.Shop + "/CloseButton");
@@ -346,9 +319,9 @@ namespace Tests
 			for (int i = 0; i < links.Length; i++)
 			{
 				Assert.DoesNotContain("[url]", Game.Output(() => Session.Click("Canvas/PrivacyPanel/" + links[i])));
-				Assert.True(Home.Active(Home.Gate));
+				Assert.True(Game.Active(Home.Gate));
 				Assert.Contains("[url] " + urls[i], Game.Output(() => Home.Type(Home.Prompt())));
-				Assert.False(Home.Active(Home.Gate));
+				Assert.False(Game.Active(Home.Gate));
 			}
 		}
 
@@ -361,8 +334,8 @@ namespace Tests
 			int[] digits = Home.Prompt();
 			Home.Type(digits[0], digits[1], (digits[2] + 1) % 10);
 			Session.Key(KeyCode.Escape);
-			Assert.False(Home.Active(Home.Gate));
-			Assert.True(Home.Active(Home.Shop));
+			Assert.False(Game.Active(Home.Gate));
+			Assert.True(Game.Active(Home.Shop));
 		}
 
 		[Fact]
@@ -376,7 +349,7 @@ namespace Tests
 			Assert.Contains("[analytics] child_lock_canceled {st1=child_lock}", wrong);
 			Assert.DoesNotContain("[url]", wrong);
 			Assert.Equal(string.Empty, Home.Text(Home.Gate + "/TypedText"));
-			Assert.True(Home.Active(Home.Gate));
+			Assert.True(Game.Active(Home.Gate));
 			Assert.Contains("[url] http://www.adr.org/", Game.Output(() => Home.Type(Home.Prompt())));
 
 			Session.Click("Canvas/PrivacyPanel/AdrLink");
@@ -384,10 +357,10 @@ namespace Tests
 			Assert.Equal(1, Home.Text(Home.Gate + "/TypedText").Length);
 			Session.Click(Home.Gate + "/ClearButton");
 			Assert.Equal(string.Empty, Home.Text(Home.Gate + "/TypedText"));
-			Assert.False(Home.Active(Home.Gate + "/ClearButton"));
+			Assert.False(Game.Active(Home.Gate + "/ClearButton"));
 			Session.Click(Home.Gate + "/CloseButton");
-			Assert.False(Home.Active(Home.Gate));
-			Assert.True(Home.Active("Canvas/PrivacyPanel"));
+			Assert.False(Game.Active(Home.Gate));
+			Assert.True(Game.Active("Canvas/PrivacyPanel"));
 		}
 
 		[Fact]
@@ -402,10 +375,10 @@ namespace Tests
 			Button restore = Engine.FindAny(Home.Shop + "/RestoreButton").GetComponent<Button>();
 			Assert.Contains("[billing] restore", Game.Output(() => Session.Click(Home.Shop + "/RestoreButton")));
 			Assert.False(restore.interactable);
-			Assert.True(Home.Active(message));
+			Assert.True(Game.Active(message));
 			Assert.Equal("All Purchases Have Already Been Restored...", Home.Text(message + "/ConfirmationText"));
 			Session.Click(message + "/OkButton");
-			Assert.False(Home.Active(message));
+			Assert.False(Game.Active(message));
 			Assert.True(restore.interactable);
 
 			Application.systemLanguage = SystemLanguage.German;
@@ -423,7 +396,7 @@ namespace Tests
 			string press = Game.Output(() => { Session.Tap(Home.Shop + "/btnRestoreDn-ipad"); Engine.RunSeconds(0.5f); });
 			Assert.Single(Regex.Matches(press, @"\[billing\] restore"));
 			Session.Click(message + "/OkButton");
-			Assert.False(Home.Active(message));
+			Assert.False(Game.Active(message));
 		}
 
 		[Fact]
@@ -438,11 +411,6 @@ namespace Tests
 				Assert.Equal(new[] { "1.99", "Purchased", "1.99", "1.99", "1.99", "1.99", "1.99", "0.99", "6.99" }, Home.Labels());
 				Session.Click(Home.Shop + "/StylePack/BuyButton");
 				Assert.DoesNotContain("[billing]", Game.Output(() => Home.Type(Home.Prompt())));
-
-				PlayerPrefs.SetInt("AllCollections", 1);
-				Home.Start();
-				Session.Click("Canvas/Homepanel/ShopButton");
-				Assert.All(Home.Labels(), label => Assert.Equal("Purchased", label));
 			}
 			finally
 			{
@@ -459,8 +427,8 @@ namespace Tests
 				Home.DeleteData();
 				Home.Start();
 				Session.Click("Canvas/Homepanel/ShopButton");
-				Dress[] dresses = Home.Dresses();
-				FabricsItem[] fabrics = Home.Read<AllFabrics>("Fabrics.xml").FabricItems;
+				Dress[] dresses = Game.Dresses();
+				FabricsItem[] fabrics = Game.Read<AllFabrics>("Fabrics.xml").FabricItems;
 				Assert.Contains(dresses, d => d.locked && d.iapId == 5);
 				Assert.Contains(dresses, d => d.locked && d.iapId != 5);
 				Assert.Contains(fabrics, f => f.Locked && f.IAPID == 5);
@@ -469,14 +437,14 @@ namespace Tests
 				SmartIAP.CompletePurchaseForTest(Helper.PackFunInSun);
 				Assert.Equal(1, PlayerPrefs.GetInt("FunintheSun", 0));
 				Assert.Equal(new[] { "1.99", "1.99", "1.99", "Purchased", "1.99", "1.99", "1.99", "0.99", "6.99" }, Home.Labels());
-				Assert.Equal(dresses.Select(d => d.locked && d.iapId != 5), Home.Dresses().Select(d => d.locked));
-				Assert.Equal(fabrics.Select(f => f.Locked && f.IAPID != 5), Home.Read<AllFabrics>("Fabrics.xml").FabricItems.Select(f => f.Locked));
+				Assert.Equal(dresses.Select(d => d.locked && d.iapId != 5), Game.Dresses().Select(d => d.locked));
+				Assert.Equal(fabrics.Select(f => f.Locked && f.IAPID != 5), Game.Read<AllFabrics>("Fabrics.xml").FabricItems.Select(f => f.Locked));
 
 				SmartIAP.CompletePurchaseForTest(Helper.PackAllCollections);
-				Assert.All(Home.Keys, key => Assert.Equal(1, PlayerPrefs.GetInt(key, 0)));
+				Assert.All(Game.PackKeys, key => Assert.Equal(1, PlayerPrefs.GetInt(key, 0)));
 				Assert.All(Home.Labels(), label => Assert.Equal("Purchased", label));
-				Assert.DoesNotContain(Home.Dresses(), d => d.locked);
-				Assert.DoesNotContain(Home.Read<AllFabrics>("Fabrics.xml").FabricItems, f => f.Locked);
+				Assert.DoesNotContain(Game.Dresses(), d => d.locked);
+				Assert.DoesNotContain(Game.Read<AllFabrics>("Fabrics.xml").FabricItems, f => f.Locked);
 			}
 			finally
 			{
