@@ -22,7 +22,8 @@ namespace Example
 			for (int i = 1; i < args.Length; i++)
 			{
 				if (args[i] == "--data") data = args[++i];
-				else if (args[i] == "--language") language = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), args[++i], true);
+				// A language the game has no text for plays as English, as the game's own fallback does.
+				else if (args[i] == "--language") language = Enum.TryParse(args[++i], true, out language) ? language : SystemLanguage.English;
 				else session = args[i];
 			}
 			Scenes.Start(int.Parse(size[0]), int.Parse(size[1]), data, language);
