@@ -777,7 +777,7 @@ namespace Tests
 			Assert.Matches("^[0-9]+E$", first.dressId);
 			Assert.InRange(long.Parse(first.dressId.TrimEnd('E')), now, now + 2);
 			Assert.Equal(new[] { "t301_4aW", "t302_4aW", first.dressId, "1E" }, all.ShortTops.Select(d => d.dressId));
-			Assert.Equal(18 + 2, new[] { all.LongBottoms, all.LongTops, all.LongShoes, all.MediumTops, all.ShortTops, all.ShortShoes, all.ShortBottoms, all.Necklace, all.Accessories }.Sum(d => d.Length));
+			Assert.Equal(18 + 2, Game.Dresses(all).Length);
 			Assert.False(all.GetDress("t301_4aW").visible);
 			Assert.Same(first, all.GetDress(first.dressId));
 

@@ -72,7 +72,14 @@ namespace Tests
 		/// </summary>
 		public static Dress[] Dresses()
 		{
-			AllDresses all = Read<AllDresses>("Dresses.xml");
+			return Dresses(Read<AllDresses>("Dresses.xml"));
+		}
+
+		/// <summary>
+		/// Every dress of the wardrobe, list by list.
+		/// </summary>
+		public static Dress[] Dresses(AllDresses all)
+		{
 			return new[] { all.LongBottoms, all.LongTops, all.LongShoes, all.MediumTops, all.ShortTops, all.ShortShoes, all.ShortBottoms, all.Necklace, all.Accessories }.SelectMany(d => d).ToArray();
 		}
 
