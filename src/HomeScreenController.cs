@@ -58,7 +58,7 @@ public class HomeScreenController : MonoBehaviour {
 	#region Screen Managers
 	/// <summary>
 	/// Leaves HomeScreen as the only home-level entry on the back stack, dropping any DesignStudio
-	/// or Closet entries. Restarts the elevator music and hides every overlay.
+	/// or Closet entries and those of the overlays. Restarts the elevator music and hides every overlay.
 	/// </summary>
 	public void ShowHomeScreen()
 	{	
@@ -66,6 +66,12 @@ public class HomeScreenController : MonoBehaviour {
 
 		BackButtonPress.Instance.RemoveFromStack(ScreenTypes.DesignStudio);
 		BackButtonPress.Instance.RemoveFromStack(ScreenTypes.Closet);
+		BackButtonPress.Instance.RemoveFromStack(ScreenTypes.Eula);
+		BackButtonPress.Instance.RemoveFromStack(ScreenTypes.Privacy);
+		BackButtonPress.Instance.RemoveFromStack(ScreenTypes.AgeRestriction);
+		BackButtonPress.Instance.RemoveFromStack(ScreenTypes.Shopping);
+		BackButtonPress.Instance.RemoveFromStack(ScreenTypes.Quit);
+		BackButtonPress.Instance.RemoveFromStack(ScreenTypes.HelpScreen);
 		BackButtonPress.Instance.AddToStack(ScreenTypes.HomeScreen);
 		Homepanel.SetActive(true);
 		EulaPanel.SetActive(false);

@@ -98,8 +98,9 @@ public class SoundManager : MonoBehaviour
 	
 	public void StopBGM()
 	{
-		// currentAudioSourc is set only by the play methods, so it is null until one has run.
-		currentAudioSourc.Stop();
+		// Stops the music source even before a play method has run; with no current track, a resume does not start it again.
+		transform.GetComponent<AudioSource>().Stop();
+		currentAudioSourc = null;
 	}
 
 	void OnApplicationPause(bool pause)
