@@ -104,6 +104,10 @@ public class CaptureImage : MonoBehaviour
         Texture2D tex1 = new Texture2D(width, height, TextureFormat.ARGB32, false);
         tex1.ReadPixels(new Rect(0, 0, width, height), 0, 0);
         tex1.Apply();
+        // The render texture is only needed for the read, so it is let go and destroyed here.
+        renderCam.targetTexture = null;
+        RenderTexture.active = null;
+        Destroy(tex);
         
         // Pivot at the centre, so the sprite covers the backdrop object's place.
         Sprite spr = Sprite.Create(tex1, new Rect(0, 0, tex1.width, tex1.height), new Vector2(0.5f, 0.5f)); 

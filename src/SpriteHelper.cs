@@ -448,13 +448,12 @@ public class SpriteHelper : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Only the first piece's name is checked. If it is already loaded, the whole dress is skipped;
-	/// otherwise every piece is loaded from the folder for the device class. A missing resource
-	/// leaves s null and throws on s.name.
+	/// Each piece not yet loaded is loaded from the folder for the device class, so a piece that
+	/// two saved dresses share is added once. A missing resource leaves s null and throws on s.name.
 	/// </summary>
 	private void LoadDressItemSprites(Dress d){
-		if (!allSprites.ContainsKey (d.dressItems [0].itemName)) {
-			for (int i = 0; i < d.dressItems.Length; i++) {
+		for (int i = 0; i < d.dressItems.Length; i++) {
+			if (!allSprites.ContainsKey (d.dressItems [i].itemName)) {
 				Sprite s = null;
 				if(Helper.Device == DeviceResolutionTypes.HD || Helper.Device == DeviceResolutionTypes.HDPlus){
 					s = Resources.Load<Sprite> ("HD/DesignStudio/WhiteDressPieces/" + d.dressItems [i].itemName);
@@ -897,12 +896,12 @@ public class SpriteHelper : MonoBehaviour
 		currentNecklaceIndex = (oldCurrentIndex + necklaceDresses.Count - 1) % necklaceDresses.Count;
 		initial[2] = GetNextNecklace(sOrder);
 		currentNecklaceIndex = oldCurrentIndex;
-		// With no necklace preselected, the randomly chosen centre necklace is built and then
-		// hidden, so the doll starts without one while the carousel still has neighbours.
-		if (Helper.selectedNecklaceName.Equals (string.Empty)) {
-			Helper.selectedNecklaceName = string.Empty;
+		// With no necklace preselected or tried on, the randomly chosen centre necklace is built and
+		// then hidden, so the doll starts without one while the carousel still has neighbours.
+		if (Helper.selectedNecklaceName.Equals (string.Empty) && Helper.TryOnDress.type != 6) {
 			initial [1].gameObject.SetActive (false);
 		}
+		Helper.selectedNecklaceName = string.Empty;
 		return initial;
 	}
 
@@ -1075,9 +1074,8 @@ public class SpriteHelper : MonoBehaviour
 
 
 	/// <summary>
-	/// When a try-on bottom of type 4 or 5 is given, currentAllBottomIndex is not searched for it
-	/// and keeps its last value, so the neighbours come from that old position. A name search needs
-	/// an exact match, and the last match wins.
+	/// A try-on bottom of type 4 or 5 is looked up by id, so the neighbours are the items beside it.
+	/// A name search needs an exact match, and the last match wins.
 	/// </summary>
 	public Transform[] GetInitialAllBottoms(int sOrder){
 		Transform[] initial = new Transform[3];
@@ -1096,6 +1094,13 @@ public class SpriteHelper : MonoBehaviour
 			} else {
 				currentAllBottomIndex = UnityEngine.Random.Range (0, bottomDresses.Count);
 				d = bottomDresses [currentAllBottomIndex];				
+			}
+		} else {
+			for (int i = 0; i < bottomDresses.Count; i++) {
+				if (bottomDresses [i].dressId.Equals (d.dressId)) {
+					currentAllBottomIndex = i;
+					break;
+				}
 			}
 		}
 		GameObject g = new GameObject ("dress");
@@ -1183,7 +1188,14 @@ public class SpriteHelper : MonoBehaviour
 		if (d.dressId.Equals("0")) {
 			currentPantBottomIndex = UnityEngine.Random.Range (0, pantBottomDresses.Count);
 			d = pantBottomDresses [currentPantBottomIndex];				
-		} 
+		} else {
+			for (int i = 0; i < pantBottomDresses.Count; i++) {
+				if (pantBottomDresses [i].dressId.Equals (d.dressId)) {
+					currentPantBottomIndex = i;
+					break;
+				}
+			}
+		}
 		GameObject g = new GameObject ("dress");
 		if (d.dressId.Length < 5) {
 			SetDefaultItem (d.dressItems [0].itemName, g.transform, sortingOrder);

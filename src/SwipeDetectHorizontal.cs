@@ -20,11 +20,16 @@ public class SwipeDetectHorizontal : MonoBehaviour
 
 		Instance = this;
 		swipeRecognizer = new TKSwipeRecognizer(TKSwipeDirection.Horizontal);
-		// Registered once per Awake. Instance points at the last one created.
+		// Registered once per Awake and removed in OnDestroy. Instance points at the last one created.
 		TouchKit.addGestureRecognizer(swipeRecognizer);
 
 
 
+	}
+
+	void OnDestroy()
+	{
+		TouchKit.removeGestureRecognizer(swipeRecognizer);
 	}
 
 }

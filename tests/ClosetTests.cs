@@ -5,6 +5,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Xml.Serialization;
 using Example;
 using UnityEngine;
 using UnityEngine.UI;
@@ -439,6 +440,8 @@ namespace Tests
 			Assert.Equal(int.Parse(saved.Groups[2].Value), png.Length);
 			Assert.Equal("IHDR", System.Text.Encoding.ASCII.GetString(png, 12, 4));
 			Assert.Equal(new byte[] { 0, 0, 2, 208, 0, 0, 5, 0 }, png.Skip(16).Take(8).ToArray());
+			// The render texture of the capture is let go.
+			Assert.True(Engine.FindAny("RenderCamera").GetComponent<Camera>().targetTexture == null && RenderTexture.active == null);
 
 			Session.Tap("Camera/ScreenShotBg");
 			Assert.False(Game.Active("Camera/ScreenShotBg"));
@@ -452,6 +455,18 @@ namespace Tests
 			Assert.All(scene, path => Assert.True(Game.Active(path)));
 			Engine.RunFrame();
 			Assert.Equal("ClosetSceneHD", Application.loadedLevelName);
+		}
+
+		[Fact]
+		public void TheGalleryBridgeWritesEachImageItIsGiven()
+		{
+			AndroidBridge bridge = new AndroidBridge();
+			string output = Game.Output(() =>
+			{
+				bridge.SaveToGallery(new byte[] { 1 });
+				bridge.SaveToGallery(new byte[] { 2, 3 });
+			});
+			Assert.Equal(new[] { "1", "2" }, Regex.Matches(output, @"\[gallery\] \S+ (\d+)").Select(m => m.Groups[1].Value));
 		}
 
 		[Fact]
@@ -551,6 +566,33 @@ namespace Tests
 			Assert.Equal("t101_8a0 t164-Z-A", visit());
 			File.WriteAllText(file, seeded);
 			Assert.Equal("t164-Z-A t165-Z-A", visit());
+
+			// Two designs that share a piece other than their first.
+			AllDresses all = Game.Read<AllDresses>("Dresses.xml");
+			Dress other = Game.Read<AllDresses>("Dresses.xml").LongTops[0];
+			all.LongTops[0].dressId = "1000000001E";
+			other.dressId = "1000000002E";
+			other.dressItems[0].itemName = "t102_8a0";
+			all.LongTops = all.LongTops.Concat(new[] { other }).ToArray();
+			using (StreamWriter writer = new StreamWriter(file)) new XmlSerializer(typeof(AllDresses)).Serialize(writer, all);
+			Assert.Equal("t101_8a0 t102_8a0", visit());
+		}
+
+		[Fact]
+		public void ATriedOnNecklaceIsWornByADollThatComesWithoutOne()
+		{
+			Restart();
+			Home();
+			string file = Path.Combine(Game.Data, "Dresses.xml");
+			File.WriteAllText(file, File.ReadAllText(file).Replace("<dressId>n101_4aW</dressId>", "<dressId>1000000001E</dressId>"));
+			// What trying the design on leaves for the dressing room.
+			Helper.TryOnDress = Game.Read<AllDresses>("Dresses.xml").Necklace.Single(d => d.dressId == "1000000001E");
+			ToDollSelection();
+			Session.Tap("Dolls/Doll1");
+			Assert.True(Game.RunUntilScene("ClosetSceneHD", 3));
+			Session.Execute("wait 2");
+			Assert.True(Piece("Doll/Necklace").gameObject.activeSelf);
+			Assert.Equal("n101_4a0", Worn("Necklace"));
 		}
 	}
 }

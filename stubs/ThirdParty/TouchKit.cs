@@ -58,6 +58,11 @@ public class TouchKit : MonoBehaviour
 		instance.recognizers.Add(recognizer);
 	}
 
+	public static void removeGestureRecognizer(TKSwipeRecognizer recognizer)
+	{
+		if (instance != null) instance.recognizers.Remove(recognizer);
+	}
+
 	void Update()
 	{
 		if (Input.touchCount == 0) return;
