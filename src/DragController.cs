@@ -89,7 +89,7 @@ public class DragController : MonoBehaviour
 		mouseUpPos = Input.mousePosition;  // get the mouse position on release
 
 			//if the mouse up and mouse down are equal within 10 points then do a raycast to scene and choose the box
-			if(Mathf.Abs(mouseUpPos.magnitude - mouseDownPos.magnitude) < 10) //chekcing magnitide because the values would be too huge. no signifcance
+			if((mouseUpPos - mouseDownPos).magnitude < 10) //the distance between the two points, not between their distances from the screen origin
 			{
 				Vector3 myscreenPoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 

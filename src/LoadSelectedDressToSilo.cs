@@ -38,6 +38,8 @@ public class LoadSelectedDressToSilo : MonoBehaviour
 	Sprite[]EmbelSprites;
 	public SpriteMask[] itemMasks;
 	Dress currentDress;
+	// Where the board stood when ShowShoppingCart parked it.
+	Vector3 boardPosition;
 	[System.NonSerialized]
 	int embelCount;
 	/// <summary>
@@ -234,7 +236,7 @@ public class LoadSelectedDressToSilo : MonoBehaviour
 
 		if(!EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId) )
 		{
-			if(EmbelSprite==null)
+			if(EmbelSprite==null && detailTex!=null)
 			{
 				// The previous texture name is saved before it is overwritten so undo can reload
 				// it.
@@ -768,8 +770,9 @@ public class LoadSelectedDressToSilo : MonoBehaviour
 		BackButtonPress.Instance.AddToStack(ScreenTypes.Shopping);
 		LayoutCanvas.SetActive(false);
 		UICanvas.SetActive(false);
-		// Moves the board off screen while the shop is open; CloseShoppingCart returns it to the
-		// origin only when the layout is hidden.
+		// Moves the board off screen while the shop is open; CloseShoppingCart returns it to where
+		// it stood only when the layout is hidden.
+		boardPosition = transform.localPosition;
 		transform.localPosition = new Vector3(100,0,-5f);
 	}
 
@@ -779,7 +782,7 @@ public class LoadSelectedDressToSilo : MonoBehaviour
 		// canvas is restored.
 		if(!SpriteLayout.activeInHierarchy){
 			UICanvas.SetActive(true);
-			transform.localPosition = Vector3.zero;
+			transform.localPosition = boardPosition;
 		}
 		else
 			LayoutCanvas.SetActive(true);

@@ -361,6 +361,21 @@ namespace Tests
 			Assert.Equal(drag.maxZoom, Camera.main.orthographicSize, 3);
 		}
 
+		[Fact]
+		public void DraggingTheBoardAlongACircleAboutTheScreenCornerOpensNoCloset()
+		{
+			EnterStudio();
+			Vector2 start = Session.ScreenPoint(Find(Board + "/t301_4aW"));
+			// A tenth of a radian about the screen's corner: the pointer moves some 70 pixels, but
+			// stays as far from the corner as it was.
+			float cos = (float)Math.Cos(0.1), sin = (float)Math.Sin(0.1);
+			Vector2 end = new Vector2(start.x * cos - start.y * sin, start.x * sin + start.y * cos);
+			Session.Drag(Board + "/t301_4aW", end);
+			Assert.True(Game.Active("Layout"));
+			Assert.False(Game.Active(Shop));
+			NoErrors();
+		}
+
 		// ---- Issue 5: opening and editing a design ----
 
 		[Fact]
