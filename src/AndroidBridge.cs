@@ -13,48 +13,47 @@ public class AndroidBridge {
 
 
 
+			try{
 
-		try{
-
-			using (AndroidJavaClass plugin = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
-			{
-				
-				// The current activity is handed to the plugin as its context before any
-				// write.
-				activityContext = plugin.GetStatic<AndroidJavaObject>("currentActivity");
-				Debug.Log("activity context recieved");
-			}
-
-			using (AndroidJavaClass pluginClass = new AndroidJavaClass ("com.evlerix.matchthree.MyExampleBridge"))
-			{
-				Debug.Log("pluginClass created");
-				if (pluginClass != null) {
+				using (AndroidJavaClass plugin = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+				{
 					
-					
-					Debug.Log("Checkpoint 1");
-					if(toastExample == null){
-						toastExample = pluginClass.CallStatic<AndroidJavaObject> ("GetInstance");
-					}
-					
-					
-					Debug.Log("Checkpoint 2");
-					toastExample.Call ("SetContext", activityContext);
-					
-					Debug.Log("Checkpoint 3");
-					// The write is posted to the activity's UI thread, so it can run after
-					// SaveToGallery returns.
-					activityContext.Call ("runOnUiThread", new AndroidJavaRunnable (() => {
-						
-						Debug.Log("Checkpoint 4");	
-						toastExample.Call("WriteImageToGallery",bytes);
-						Debug.Log("Checkpoint 5");
-					}));
+					// The current activity is handed to the plugin as its context before any
+					// write.
+					activityContext = plugin.GetStatic<AndroidJavaObject>("currentActivity");
+					Debug.Log("activity context recieved");
 				}
+
+				using (AndroidJavaClass pluginClass = new AndroidJavaClass ("com.evlerix.matchthree.MyExampleBridge"))
+				{
+					Debug.Log("pluginClass created");
+					if (pluginClass != null) {
+						
+						
+						Debug.Log("Checkpoint 1");
+						// The plugin instance is fetched once; every call writes its image.
+						if(toastExample == null)
+							toastExample = pluginClass.CallStatic<AndroidJavaObject> ("GetInstance");
+						
+						
+						Debug.Log("Checkpoint 2");
+						toastExample.Call ("SetContext", activityContext);
+						
+						Debug.Log("Checkpoint 3");
+						// The write is posted to the activity's UI thread, so it can run after
+						// SaveToGallery returns.
+						activityContext.Call ("runOnUiThread", new AndroidJavaRunnable (() => {
+							
+							Debug.Log("Checkpoint 4");	
+							toastExample.Call("WriteImageToGallery",bytes);
+							Debug.Log("Checkpoint 5");
+						}));
+					}
+				}
+			}catch(UnityException e){
+				
+				Debug.Log ("Error"+e.Message);
 			}
-		}catch(UnityException e){
-			
-			Debug.Log ("Error"+e.Message);
-		}
 
 
 		

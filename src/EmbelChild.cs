@@ -34,6 +34,10 @@ public class EmbelChild : MonoBehaviour {
 
 	void FixedUpdate()
 	{
+		// The copy EmbelParent makes on a drop never gets OnMouseUp, so a drag also ends once no
+		// touch is held.
+		if(Input.touchCount == 0)
+			drag = false;
 		if(drag)
 		{
 			// checks for is there any object in the scene

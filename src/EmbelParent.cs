@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 
 public class EmbelParent : MonoBehaviour {
 
@@ -58,21 +57,9 @@ public class EmbelParent : MonoBehaviour {
 
 		//Passing drag true
 		_tempObj.transform.GetComponent<EmbelChild>().drag = true;
-		StartCoroutine(EndDragOnRelease(_tempObj.transform.GetComponent<EmbelChild>()));
 
 		//Destroying the current swatch object
 		Destroy(e);
-	}
-
-	/**
-	 * The copy never gets OnMouseUp, which stays with the destroyed swatch, so its drag ends here
-	 * once no touch is held
-	 */
-	private IEnumerator EndDragOnRelease(EmbelChild child)
-	{
-		while(Input.touchCount > 0)
-			yield return null;
-		child.drag = false;
 	}
 
 	/**
