@@ -5,7 +5,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
-using System.Xml.Serialization;
 using Example;
 using UnityEngine;
 using UnityEngine.UI;
@@ -574,7 +573,7 @@ namespace Tests
 			other.dressId = "1000000002E";
 			other.dressItems[0].itemName = "t102_8a0";
 			all.LongTops = all.LongTops.Concat(new[] { other }).ToArray();
-			using (StreamWriter writer = new StreamWriter(file)) new XmlSerializer(typeof(AllDresses)).Serialize(writer, all);
+			Game.Write(all);
 			Assert.Equal("t101_8a0 t102_8a0", visit());
 		}
 

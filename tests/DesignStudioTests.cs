@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Xml.Serialization;
 using Example;
 using UnityEngine;
 using UnityEngine.UI;
@@ -144,14 +143,6 @@ namespace Tests
 		{
 			long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 			while (DateTimeOffset.UtcNow.ToUnixTimeSeconds() == now) System.Threading.Thread.Sleep(20);
-		}
-
-		static void Write(AllDresses all)
-		{
-			using (StreamWriter writer = new StreamWriter(DressesFile))
-			{
-				new XmlSerializer(typeof(AllDresses)).Serialize(writer, all);
-			}
 		}
 
 		static AllDresses Seed()
@@ -307,7 +298,7 @@ namespace Tests
 			Dispose();
 			AllDresses all = Empty();
 			all.LongTops = Enumerable.Range(10, 15).Select(i => Design("t1" + i + "_8aW", DressType.LongTops, true, "t101_8a0")).ToArray();
-			Write(all);
+			Game.Write(all);
 			EnterStudio(true);
 			Assert.Equal(all.LongTops.Select(d => d.dressId), Closets());
 			int side;
@@ -464,7 +455,7 @@ namespace Tests
 			AllDresses all = Seed();
 			all.LongTops[0].dressId = "1E";
 			all.LongTops[0].dressItems[0].Embels = new[] { new Embelishments("Swatch03", new Vector3(0, 0, -1), false) };
-			Write(all);
+			Game.Write(all);
 			EnterStudio(true);
 			Open("1E");
 			Session.Execute("drag " + Piece + "0/swatch/" + Find(Piece + "0/swatch").transform.GetChild(0).name + " to " + Piece + "1");
@@ -618,7 +609,7 @@ namespace Tests
 			AllDresses all = Seed();
 			all.ShortTops[0].visible = false;
 			all.ShortTops = all.ShortTops.Concat(new[] { Design("1000000001E", DressType.ShortTops, true, "t301_4a0", "color05"), Design("1000000002E", DressType.ShortTops, true, "t301_4a0", "fabric03") }).ToArray();
-			Write(all);
+			Game.Write(all);
 			EnterStudio(true);
 			Assert.DoesNotContain("t301_4aW", Closets());
 
@@ -836,7 +827,7 @@ namespace Tests
 			Dispose();
 			AllDresses all = Seed();
 			all.ShortTops = all.ShortTops.Concat(new[] { Design("1000000001E", DressType.ShortTops, true, "t301_4a0", "color05") }).ToArray();
-			Write(all);
+			Game.Write(all);
 			EnterStudio(true);
 			Open("1000000001E");
 			Session.Click(Ui + "NewButton");

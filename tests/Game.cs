@@ -68,6 +68,17 @@ namespace Tests
 		}
 
 		/// <summary>
+		/// Writes the wardrobe to Dresses.xml in the data folder.
+		/// </summary>
+		public static void Write(AllDresses all)
+		{
+			using (StreamWriter writer = new StreamWriter(Path.Combine(Data, "Dresses.xml")))
+			{
+				new XmlSerializer(typeof(AllDresses)).Serialize(writer, all);
+			}
+		}
+
+		/// <summary>
 		/// Every dress that Dresses.xml holds.
 		/// </summary>
 		public static Dress[] Dresses()
