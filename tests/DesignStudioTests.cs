@@ -221,7 +221,7 @@ namespace Tests
 			return (List<Dress>)typeof(SpriteHelper).GetField(list, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(SpriteHelper.Instance);
 		}
 
-		// ---- Issue 5: the board ----
+		// ---- The board ----
 
 		[Fact]
 		public void BoardStandsEachVisibleDesignInABoxOfItsSizeAndFillsTheOtherCellsWithDrawers()
@@ -367,7 +367,7 @@ namespace Tests
 			NoErrors();
 		}
 
-		// ---- Issue 5: opening and editing a design ----
+		// ---- Opening and editing a design ----
 
 		[Fact]
 		public void TappingAClosetShowsItsDesignOnTheSilhouetteOfItsKind()
@@ -520,7 +520,7 @@ namespace Tests
 			Assert.Equal(new[] { "color05" }, marked(Colors, "Selected"));
 		}
 
-		// ---- Issue 6: saving, new and deleted designs, back ----
+		// ---- Saving, new and deleted designs, back ----
 
 		[Fact]
 		public void SavingAnEditedWhiteDesignAddsItBehindTheHiddenWhiteAndSavingItAgainReplacesIt()
@@ -672,7 +672,7 @@ namespace Tests
 			NoErrors();
 		}
 
-		// ---- Issue 6: trying a design on ----
+		// ---- Trying a design on ----
 
 		[Fact]
 		public void TryItOnSavesTheDesignAndTheDollInTheDressingRoomWearsItInItsSlot()
@@ -706,7 +706,7 @@ namespace Tests
 		}
 
 
-		// ---- Issue 6: the store from the studio ----
+		// ---- The store from the studio ----
 
 		[Fact]
 		public void ALockedClosetOrFabricOpensTheShopWhoseGateAndItselfTheBackKeyCloses()
@@ -764,7 +764,7 @@ namespace Tests
 			NoErrors();
 		}
 
-		// ---- Issue 6: the wardrobe's rules ----
+		// ---- The wardrobe's rules ----
 
 		[Fact]
 		public void AllDressesAddsWithATimeIdAndHidesUpdatesAndDeletesOnlyOwnDesignsShowingTheWhiteAfterItsLastEdit()
@@ -807,7 +807,7 @@ namespace Tests
 		}
 
 
-		// ---- Issue 11: an embellishment moved to another piece, delete after new ----
+		// ---- An embellishment moved to another piece, delete after new ----
 
 		[Fact]
 		public void AnEmbellishmentDroppedOnAnotherPieceStaysThereWhenAPieceIsTappedLater()
