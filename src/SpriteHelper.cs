@@ -644,15 +644,15 @@ public class SpriteHelper : MonoBehaviour
 	public Transform[] GetInitialTop(int sortingOrder){
 		Transform[] initial = new Transform[3];
 		Dress d = new Dress ();
-		if(Helper.TryOnDress.type == 7 || Helper.TryOnDress.type ==8 || Helper.TryOnDress.type ==9){
+		if(Helper.TryOnDress.type == (int)DressType.LongTops || Helper.TryOnDress.type ==(int)DressType.MediumTops || Helper.TryOnDress.type ==(int)DressType.ShortTops){
 			d = Helper.TryOnDress;
 		}
 		// A new Dress carries dressId "0", which marks "nothing chosen yet" here and in every
 		// other carousel.
 		if (d.dressId.Equals("0")) {
-			if (Helper.TryOnDress.type == 4 || Helper.TryOnDress.type == 5) {
+			if (Helper.TryOnDress.type == (int)DressType.LongBottoms || Helper.TryOnDress.type == (int)DressType.ShortBottoms) {
 				for (int i = 0; i < topDresses.Count; i++) {
-					if (topDresses [i].type == 9) {
+					if (topDresses [i].type == (int)DressType.ShortTops) {
 						currentTopIndex = i;
 						d = topDresses [currentTopIndex];
 					}
@@ -765,7 +765,7 @@ public class SpriteHelper : MonoBehaviour
 		Transform[] initial = new Transform[3];
 
 		Dress d = new Dress ();
-		if(Helper.TryOnDress.type == 3 || Helper.TryOnDress.type ==2){
+		if(Helper.TryOnDress.type == (int)DressType.ShortShoes || Helper.TryOnDress.type ==(int)DressType.LongShoes){
 			d = Helper.TryOnDress;
 		}
 		if (d.dressId.Equals("0")) {
@@ -858,7 +858,7 @@ public class SpriteHelper : MonoBehaviour
 	public Transform[] GetInitialNecklace(int sOrder){
 		Transform[] initial = new Transform[3];
 		Dress d = new Dress ();
-		if(Helper.TryOnDress.type == 6){
+		if(Helper.TryOnDress.type == (int)DressType.Necklace){
 			d = Helper.TryOnDress;
 		}
 		if (d.dressId.Equals("0")) {
@@ -898,7 +898,7 @@ public class SpriteHelper : MonoBehaviour
 		currentNecklaceIndex = oldCurrentIndex;
 		// With no necklace preselected or tried on, the randomly chosen centre necklace is built and
 		// then hidden, so the doll starts without one while the carousel still has neighbours.
-		if (Helper.selectedNecklaceName.Equals (string.Empty) && Helper.TryOnDress.type != 6) {
+		if (Helper.selectedNecklaceName.Equals (string.Empty) && Helper.TryOnDress.type != (int)DressType.Necklace) {
 			initial [1].gameObject.SetActive (false);
 		}
 		Helper.selectedNecklaceName = string.Empty;
@@ -955,7 +955,7 @@ public class SpriteHelper : MonoBehaviour
 	public Transform[] GetInitialAccessories(int sOrder){
 		Transform[] initial = new Transform[3];
 		Dress d = new Dress ();
-		if(Helper.TryOnDress.type == 1){
+		if(Helper.TryOnDress.type == (int)DressType.Accessories){
 			d = Helper.TryOnDress;
 		}
 		if (d.dressId.Equals("0")) {
@@ -1080,7 +1080,7 @@ public class SpriteHelper : MonoBehaviour
 	public Transform[] GetInitialAllBottoms(int sOrder){
 		Transform[] initial = new Transform[3];
 		Dress d = new Dress ();
-		if(Helper.TryOnDress.type == 4 || Helper.TryOnDress.type == 5){
+		if(Helper.TryOnDress.type == (int)DressType.LongBottoms || Helper.TryOnDress.type == (int)DressType.ShortBottoms){
 			d = Helper.TryOnDress;
 		}
 		if (d.dressId.Equals("0")) {
@@ -1182,7 +1182,7 @@ public class SpriteHelper : MonoBehaviour
 	public Transform[] GetInitialPantBottoms(int sortingOrder){	
 		Transform[] initial = new Transform[3];
 		Dress d = new Dress ();
-		if(Helper.TryOnDress.type == 4){
+		if(Helper.TryOnDress.type == (int)DressType.LongBottoms){
 			d = Helper.TryOnDress;
 		}
 		if (d.dressId.Equals("0")) {
