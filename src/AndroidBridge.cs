@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class AndroidBridge {
 
-	private AndroidJavaObject toastExample = null;
+	private AndroidJavaObject galleryPlugin = null;
 	private AndroidJavaObject activityContext ;
 
 	public void SaveToGallery (byte[] bytes) {
@@ -32,12 +32,12 @@ public class AndroidBridge {
 						
 						Debug.Log("Checkpoint 1");
 						// The plugin instance is fetched once; every call writes its image.
-						if(toastExample == null)
-							toastExample = pluginClass.CallStatic<AndroidJavaObject> ("GetInstance");
+						if(galleryPlugin == null)
+							galleryPlugin = pluginClass.CallStatic<AndroidJavaObject> ("GetInstance");
 						
 						
 						Debug.Log("Checkpoint 2");
-						toastExample.Call ("SetContext", activityContext);
+						galleryPlugin.Call ("SetContext", activityContext);
 						
 						Debug.Log("Checkpoint 3");
 						// The write is posted to the activity's UI thread, so it can run after
@@ -45,7 +45,7 @@ public class AndroidBridge {
 						activityContext.Call ("runOnUiThread", new AndroidJavaRunnable (() => {
 							
 							Debug.Log("Checkpoint 4");	
-							toastExample.Call("WriteImageToGallery",bytes);
+							galleryPlugin.Call("WriteImageToGallery",bytes);
 							Debug.Log("Checkpoint 5");
 						}));
 					}
