@@ -72,7 +72,7 @@ public class EmbelChild : MonoBehaviour {
 						}
 						
 						
-						Vector2 viewportPos = (Vector2)Camera.main.ScreenToViewportPoint(Input.mousePosition);
+						Vector2 viewportPos = Camera.main.ScreenToViewportPoint(Input.mousePosition);
 						// Stops once the pointer leaves the screen, so the piece is never
 						// projected from outside the viewport.
 						if (viewportPos.x < 0 || viewportPos.x > 1 || viewportPos.y < 0 || viewportPos.y > 1)

@@ -22,7 +22,7 @@ public class EmbelParent : MonoBehaviour {
 	{
 		// Makes a fresh copy rather than moving the swatch, and adds it to the mask so the mask
 		// can clip it.
-		GameObject _tempObj = (GameObject)Instantiate(LoadSelectedDressToSilo.Instance.EmbelObj);
+		GameObject _tempObj = Instantiate(LoadSelectedDressToSilo.Instance.EmbelObj);
 		_tempObj.name = e.name;
 		_tempObj.transform.SetParent(maskObj);
 		maskObj.GetComponent<SpriteMask>().updateSprites(_tempObj.transform);

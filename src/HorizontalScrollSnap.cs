@@ -67,8 +67,7 @@ public class HorizontalScrollSnap : MonoBehaviour
 				}
 				// Accessories and necklaces get one extra slot with no sprite. Snapping to it
 				// sends an empty name to the doll.
-				Vector2 pos2 = new Vector2(SpriteHelper.Instance.ScrollAccessories.Count * ItemDistance, 0);
-				scrollObjectPool.Spawn(scrollpanel, null, pos2);
+				scrollObjectPool.Spawn(scrollpanel, null, new Vector2(SpriteHelper.Instance.ScrollAccessories.Count * ItemDistance, 0));
 				break;
 			case DressTypes.Head:
 				for (int i = 0; i < SpriteHelper.Instance.ScrollHeads.Count; i++)
@@ -111,8 +110,7 @@ public class HorizontalScrollSnap : MonoBehaviour
 					Vector2 pos = new Vector2(i * ItemDistance, 0);
 					scrollObjectPool.Spawn(scrollpanel, SpriteHelper.Instance.ScrollNecklace[i], pos);
 				}
-				Vector2 pos1 = new Vector2(SpriteHelper.Instance.ScrollNecklace.Count * ItemDistance, 0);
-				scrollObjectPool.Spawn(scrollpanel, null, pos1);
+				scrollObjectPool.Spawn(scrollpanel, null, new Vector2(SpriteHelper.Instance.ScrollNecklace.Count * ItemDistance, 0));
 				break;
 			case DressTypes.Shoes:
 				for (int i = 0; i < SpriteHelper.Instance.ScrollShoes.Count; i++)
