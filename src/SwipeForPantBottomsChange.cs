@@ -40,9 +40,9 @@ public class SwipeForPantBottomsChange : MonoBehaviour {
 		
 	}
 	void Start () {
-		// Any device type other than the enum default narrows the drag range to ±2.2 and lowers
+		// Any device type other than HD narrows the drag range to ±2.2 and lowers
 		// the threshold to 0.6.
-		if(Helper.Device != default(DeviceResolutionTypes))
+		if(Helper.Device != DeviceResolutionTypes.HD)
 		{
 			minClampX = -2.2f;
 			maxClampX = 2.2f;
