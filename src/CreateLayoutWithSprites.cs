@@ -696,7 +696,7 @@ public class CreateLayoutWithSprites : MonoBehaviour
 	/// </summary>
 	void CreateBoxForColoredDressAndAddToScene(Dress d, Boxes box, int heightMultiplier, GameObject boxPrefab)
 	{
-		GameObject boxClone = Instantiate(boxPrefab) as GameObject;
+		GameObject boxClone = Instantiate(boxPrefab);
 		boxClone.transform.SetParent(parentTransform);
 		Vector3 anchorPos = box.anchorPos;
 		anchorPos.y += height * heightMultiplier;
@@ -1322,7 +1322,7 @@ public class CreateLayoutWithSprites : MonoBehaviour
 	{
 		Vector3 anchorPos = box.anchorPos;
 		anchorPos.y += height * heightMultiplier;
-		GameObject boxClone = Instantiate(prefab) as GameObject;
+		GameObject boxClone = Instantiate(prefab);
 		boxClone.transform.SetParent(parentTransform);
 		boxClone.transform.localPosition = anchorPos;
 		// A white design shows a single sprite on item0. Coloured designs instead fill item0,
@@ -1352,7 +1352,7 @@ public class CreateLayoutWithSprites : MonoBehaviour
 		columnCount = (int)Mathf.Sqrt(minSquaresRequired);
 		rowCount = columnCount;
 		minSquaresRequired = rowCount * columnCount;
-		GameObject parent = Instantiate(boxesParent) as GameObject;
+		GameObject parent = Instantiate(boxesParent);
 		parentTransform = parent.transform;
 		parentTransform.SetParent(transform);
 		parentTransform.localScale = Vector3.one;
@@ -1597,8 +1597,7 @@ public class CreateLayoutWithSprites : MonoBehaviour
 						if (System.Array.IndexOf(possibleBoxes[k], usedBox[j]) != -1)
 						{
 							possibleBoxes.RemoveAt(k);
-							int index = k-1;
-							k = index;
+							k--;
 						}
 					}
 				}
@@ -1621,22 +1620,21 @@ public class CreateLayoutWithSprites : MonoBehaviour
 		{
 			int index = indexes[i];
 			int y = index / columnCount;
-			int index1 = index + 1;
+			int nextIndex = index + 1;
 			GameObject d = null;
 			int x = index % columnCount;
-			int y1 = index / columnCount;
 			float w = columnCount;
 			float h = rowCount;
 			Vector3 offset = new Vector3((((w / 2) * -width) + (width / 2)), (((h / 2) * -height) + (height / 2)), 0);
-			offset = new Vector3(offset.x + (x * width) - (width / 2), offset.y + (y1 * height) + (height / 2), 2);
-			if (indexes.Contains(index1) && index1 / columnCount == y)
+			offset = new Vector3(offset.x + (x * width) - (width / 2), offset.y + (y * height) + (height / 2), 2);
+			if (indexes.Contains(nextIndex) && nextIndex / columnCount == y)
 			{
-				d = Instantiate(Drawers1By2) as GameObject;
+				d = Instantiate(Drawers1By2);
 				i++;
 			}
 			else
 			{
-				d = Instantiate(Drawers1By1) as GameObject;
+				d = Instantiate(Drawers1By1);
 			}
 			d.transform.SetParent(parentTransform);
 			d.transform.localPosition = offset;

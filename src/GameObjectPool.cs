@@ -25,7 +25,7 @@ public class GameObjectPool
 	{
 		for(int i = 0; i < capacity; ++i)
 		{
-			GameObject go = GameObject.Instantiate(prefabItem) as GameObject;
+			GameObject go = GameObject.Instantiate(prefabItem);
 			go.name = "button" + i;
 			go.transform.SetParent(parentObj);
 			go.SetActive(false);			
@@ -47,7 +47,7 @@ public class GameObjectPool
 			// box.
 			t.GetComponent<Image> ().color = (spr == null) ? new Color (1f, 1f, 1f, 0f) : new Color (1f, 1f, 1f, 1f);
 		} else {
-			GameObject go = GameObject.Instantiate (prefabItem) as GameObject;
+			GameObject go = GameObject.Instantiate (prefabItem);
 			go.transform.GetComponent<Image> ().sprite = spr;
 			go.transform.SetParent (newParent);			
 			go.GetComponent<RectTransform> ().anchoredPosition = anchorPos;

@@ -521,8 +521,7 @@ public class LoadSelectedDressToSilo : MonoBehaviour
 		DressItem[] dressItem = new DressItem[currentDress.dressItems.Length];
 		for(int i=0;i<currentDress.dressItems.Length;i++)
 		{
-			Transform item = this.item[i].transform;
-			string detailname = item.GetComponent<SpriteRenderer>().material.GetTexture("_DetailAlbedoMap").name;
+			string detailname = this.item[i].transform.GetComponent<SpriteRenderer>().material.GetTexture("_DetailAlbedoMap").name;
 			Transform mask = this.item[i].transform.FindChild("mask");
 			// Children of mask are stored with blend true and those of swatch with blend false, so
 			// Select restores each into the same layer.
@@ -572,8 +571,7 @@ public class LoadSelectedDressToSilo : MonoBehaviour
 		DressItem[] dressItem = new DressItem[currentDress.dressItems.Length];
 		for(int i=0;i<currentDress.dressItems.Length;i++)
 		{
-			Transform item = this.item[i].transform;
-			string detailname = item.GetComponent<SpriteRenderer>().material.GetTexture("_DetailAlbedoMap").name;
+			string detailname = this.item[i].transform.GetComponent<SpriteRenderer>().material.GetTexture("_DetailAlbedoMap").name;
 			Transform mask = this.item[i].transform.FindChild("mask");
 			List<Embelishments > emb = new List<Embelishments>(mask.childCount);
 			for(int j=0;j<mask.childCount;j++)
@@ -628,8 +626,7 @@ public class LoadSelectedDressToSilo : MonoBehaviour
 		DressItem[] dressItem = new DressItem[currentDress.dressItems.Length];
 		for(int i=0;i<currentDress.dressItems.Length;i++)
 		{
-			Transform item = this.item[i].transform;
-			string detailname = item.GetComponent<SpriteRenderer>().material.GetTexture("_DetailAlbedoMap").name;
+			string detailname = this.item[i].transform.GetComponent<SpriteRenderer>().material.GetTexture("_DetailAlbedoMap").name;
 			Transform mask = this.item[i].transform.FindChild("mask");
 			List<Embelishments > emb = new List<Embelishments>(mask.childCount);
 			for(int j=0;j<mask.childCount;j++)

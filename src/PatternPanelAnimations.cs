@@ -243,7 +243,7 @@ public class PatternPanelAnimations : MonoBehaviour {
 		LoadSelectedDressToSilo.Instance.UpdateCurrentDress = false;
 		LoadSelectedDressToSilo.Instance.DeleteButton.interactable = false;
 		LoadSelectedDressToSilo.Instance.DeleteEmbels();
-		GameObject Silo = Instantiate(SiloObject) as GameObject;
+		GameObject Silo = Instantiate(SiloObject);
 		Silo.name = "temp";
 		Silo.transform.SetParent(SiloObject.transform.parent);
 		Silo.transform.localPosition = new Vector3(-5.5f,SiloObject.transform.localPosition.y,SiloObject.transform.localPosition.z);
