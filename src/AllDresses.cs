@@ -664,10 +664,10 @@ public class AllDresses
 		MediumTops = MediumTopsList.ToArray ();
 	}
 
-	void FindDressAndUpdateVisibility(ref List<Dress> List, string dressId) {
-		for (int ctr=0; ctr<List.Count; ctr++) {
-			if (List[ctr].dressId.Equals(dressId)) {
-				List[ctr].visible = false;
+	void FindDressAndUpdateVisibility(ref List<Dress> list, string dressId) {
+		for (int ctr=0; ctr<list.Count; ctr++) {
+			if (list[ctr].dressId.Equals(dressId)) {
+				list[ctr].visible = false;
 				break;
 			}
 		}

@@ -15,12 +15,12 @@ public class AndroidBridge {
 
 			try{
 
-				using (AndroidJavaClass plugin = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+				using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 				{
 					
 					// The current activity is handed to the plugin as its context before any
 					// write.
-					activityContext = plugin.GetStatic<AndroidJavaObject>("currentActivity");
+					activityContext = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 					Debug.Log("activity context recieved");
 				}
 

@@ -189,8 +189,8 @@ public class BackButtonPress : MonoBehaviour {
 
 		// These handlers find their targets by exact GameObject name or path in the loaded scene.
 		GameObject obj = GameObject.Find ("BoardGrid");
-		LoadSelectedDressToSilo DesignMenuController = obj.transform.GetComponent<LoadSelectedDressToSilo> ();
-		DesignMenuController.OnBackButtonPress ();
+		LoadSelectedDressToSilo loadBoardDressPanelScript = obj.transform.GetComponent<LoadSelectedDressToSilo> ();
+		loadBoardDressPanelScript.OnBackButtonPress ();
 
 	}
 

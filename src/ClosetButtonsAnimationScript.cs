@@ -132,11 +132,11 @@ public class ClosetButtonsAnimationScript : MonoBehaviour
 		Texture2D tex = image.sprite.texture;
 
 		// The sample is taken from the centre column of the texture.
-		int width = tex.width / 2;
+		int centerX = tex.width / 2;
 
   
         // The slider value 0 to 1 sets the row, so 0.5 on a height of 256 reads row 128.
-        Color color = tex.GetPixel(width, Mathf.FloorToInt( tex.height * slider.value) );
+        Color color = tex.GetPixel(centerX, Mathf.FloorToInt( tex.height * slider.value) );
      
         // Fully black or transparent samples are ignored.
         if (color.r > 0 || color.b > 0 || (color.g > 0 && color.a > 0 ))

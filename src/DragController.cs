@@ -118,10 +118,10 @@ public class DragController : MonoBehaviour
                                  // size.
                                  transform.parent.gameObject.SetActive(false);
                                 
-								 string _ClosetName = hitTransform.name;
+								 string closetName = hitTransform.name;
                                 Camera.main.orthographicSize = initialCamSize;
 
-								LoadSelectedDressToSilo.Instance.Select(_ClosetName);
+								LoadSelectedDressToSilo.Instance.Select(closetName);
 								BackButtonPress.Instance.AddToStack(ScreenTypes.DesignBoard);
 								ResetDrag(maxZoom);
 								ResetLimits();

@@ -19,11 +19,11 @@ public class Dress
 	/// dressId is not set here; it stays null until assigned, and the id-based searches in
 	/// AllDresses call methods on it.
 	/// </summary>
-	public Dress(DressItem[] items, bool purchase, int Id, DressType t)
+	public Dress(DressItem[] items, bool purchase, int iapId, DressType t)
 	{
 		this.dressItems = items;
 		this.locked = purchase;
-		this.iapId = Id;
+		this.iapId = iapId;
 		this.type = (int)t;
 	}
 

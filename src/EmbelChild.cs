@@ -52,16 +52,16 @@ public class EmbelChild : MonoBehaviour {
 			{
 				for(int i = 0; i < hit.Length; i++)
 				{
-					string hitTransform = hit[i].transform.name;
+					string hitName = hit[i].transform.name;
 
-					if(!hitTransform.Equals(transform.name) && hitTransform.Contains("item")){
+					if(!hitName.Equals(transform.name) && hitName.Contains("item")){
 						// Pieces whose names start with "E" are copied onto a different item
 						// through EmbelParent; other pieces are only re-parented under the item's
 						// swatch.
 						if(transform.name.StartsWith("E")){
 							// Dropping onto the item that already owns this piece does nothing,
 							// which stops it being copied again on every frame.
-							if(!hitTransform.Equals(transform.parent.parent.name))
+							if(!hitName.Equals(transform.parent.parent.name))
 							{
 								hit[i].transform.GetComponent<EmbelParent>().AddChild(gameObject);
 

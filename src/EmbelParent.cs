@@ -22,10 +22,10 @@ public class EmbelParent : MonoBehaviour {
 	{
 		// Makes a fresh copy rather than moving the swatch, and adds it to the mask so the mask
 		// can clip it.
-		GameObject _tempObj = Instantiate(LoadSelectedDressToSilo.Instance.EmbelObj);
-		_tempObj.name = e.name;
-		_tempObj.transform.SetParent(maskObj);
-		maskObj.GetComponent<SpriteMask>().updateSprites(_tempObj.transform);
+		GameObject embelCopy = Instantiate(LoadSelectedDressToSilo.Instance.EmbelObj);
+		embelCopy.name = e.name;
+		embelCopy.transform.SetParent(maskObj);
+		maskObj.GetComponent<SpriteMask>().updateSprites(embelCopy.transform);
 
 		Vector3 newPos = Input.mousePosition;
 
@@ -39,24 +39,24 @@ public class EmbelParent : MonoBehaviour {
 		Vector3 raycastPoint = IntersectsSprite(ray);
 		raycastPoint.z = -1f;
 
-		_tempObj.transform.localPosition = raycastPoint;
+		embelCopy.transform.localPosition = raycastPoint;
 
 
-		SpriteRenderer _parentSprite = _tempObj.transform.GetComponent<SpriteRenderer>();
+		SpriteRenderer copyRenderer = embelCopy.transform.GetComponent<SpriteRenderer>();
 
 		//Applying sprite
-		_parentSprite.sprite = e.transform.GetComponent<SpriteRenderer>().sprite;
+		copyRenderer.sprite = e.transform.GetComponent<SpriteRenderer>().sprite;
 
 		//Sorting layer name and order
-		_parentSprite.sortingLayerName = this.transform.GetComponent<SpriteRenderer>().sortingLayerName;
+		copyRenderer.sortingLayerName = this.transform.GetComponent<SpriteRenderer>().sortingLayerName;
 		// Drawn two orders above this item so the decoration shows on top of it.
-		_parentSprite.sortingOrder = this.transform.GetComponent<SpriteRenderer>().sortingOrder + 2;
+		copyRenderer.sortingOrder = this.transform.GetComponent<SpriteRenderer>().sortingOrder + 2;
 
 		//Adding collider for child's drag and drop
-		_tempObj.AddComponent<PolygonCollider2D>();
+		embelCopy.AddComponent<PolygonCollider2D>();
 
 		//Passing drag true
-		_tempObj.transform.GetComponent<EmbelChild>().drag = true;
+		embelCopy.transform.GetComponent<EmbelChild>().drag = true;
 
 		//Destroying the current swatch object
 		Destroy(e);

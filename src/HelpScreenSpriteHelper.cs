@@ -67,14 +67,14 @@ public class HelpScreenSpriteHelper : MonoBehaviour
         Upsight.instance.HelpScreenEvents(id+1);
         // Buttons are matched by name "pageIn" plus the id, so button names must follow that
         // pattern.
-        string tempGameObject = "pageIn" + id;
+        string selectedButtonName = "pageIn" + id;
         Title.sprite = TitleSprites[id - 1];
         infoText.text = helpText[id - 1];
 
 
         for (int i = 0; i < buttons.Length; i++)
         {
-            if (!tempGameObject.Equals(buttons[i].name))
+            if (!selectedButtonName.Equals(buttons[i].name))
             {
 
                 buttons[i].sprite = DeselectedSprite;
@@ -103,8 +103,8 @@ public class HelpScreenSpriteHelper : MonoBehaviour
     public void PreviousScreen()
     {
         // Stays on page 1 rather than wrapping to the end.
-        int nextScreen = ((loadedId - 1) < 1) ? 1 : loadedId - 1;
-        LoadScreens(nextScreen);
+        int previousScreen = ((loadedId - 1) < 1) ? 1 : loadedId - 1;
+        LoadScreens(previousScreen);
 
     }
     public void LoadScreens(int id)

@@ -42,12 +42,12 @@ public class SetSelectedButton : MonoBehaviour {
     {
 
         // The name prefix here is "pagein" with a lower-case i, unlike the UI version.
-        string tempGameObject = "pagein" + id;
+        string selectedButtonName = "pagein" + id;
         Title.sprite = TitleSprites[id - 1];
         infoText.text = HelpScreenSpriteHelper.Instance.infoText.text;
         for (int i = 0; i < buttons.Length; i++)
         {
-            if (!tempGameObject.Equals(buttons[i].name))
+            if (!selectedButtonName.Equals(buttons[i].name))
             {
                 
                 buttons[i].sprite = DeselectedSprite;

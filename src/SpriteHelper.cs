@@ -380,19 +380,19 @@ public class SpriteHelper : MonoBehaviour
 			sRenderer.sortingOrder = sortingOrder;
 
 			//Training: Textures or colors applied on dress
-			string texture = di.appliedTexture;
+			string texturePath = di.appliedTexture;
 			// Texture names containing "color" load from the Color folder under Resources and all
 			// others from Fabric. A null appliedTexture throws here.
-			if (texture.Contains ("color")) {
-				texture = "Color/" + texture;
+			if (texturePath.Contains ("color")) {
+				texturePath = "Color/" + texturePath;
 			} else {
-				texture = "Fabric/" + texture;
+				texturePath = "Fabric/" + texturePath;
 			}
-			Texture text = Resources.Load<Texture> (texture);
+			Texture texture = Resources.Load<Texture> (texturePath);
 			// A fresh material copy is made for each piece, so setting the detail texture affects
 			// only this renderer and not the shared prefab.
 			sRenderer.material = Instantiate (materialPrefab);
-			sRenderer.material.SetTexture ("_DetailAlbedoMap", text);
+			sRenderer.material.SetTexture ("_DetailAlbedoMap", texture);
 			sRenderer.material.EnableKeyword ("_DetailAlbedoMap");
 
 			//Training: Embels ON the dress
@@ -495,22 +495,22 @@ public class SpriteHelper : MonoBehaviour
 	/// </summary>
 	IEnumerator LoadSpritesFromResources(){
 		isDoneResources = false;
-		string[] str = new string[]{"DRoom00","DRoom01","DRoom02","DRoom03","DRoom04","DRoom05","DRoom06","DRoom07","DRoom08","DRoom09","DRoom010","DRoom011","DRoom012","DRoom013","DRoom014","DRoom015"};
+		string[] sheetNames = new string[]{"DRoom00","DRoom01","DRoom02","DRoom03","DRoom04","DRoom05","DRoom06","DRoom07","DRoom08","DRoom09","DRoom010","DRoom011","DRoom012","DRoom013","DRoom014","DRoom015"};
 		if(Helper.Device == DeviceResolutionTypes.NHD){
-			str = new string[]{"DRoom00","DRoom01","DRoom02","DRoom03","DRoom10","DRoom11","DRoom12"};	
+			sheetNames = new string[]{"DRoom00","DRoom01","DRoom02","DRoom03","DRoom10","DRoom11","DRoom12"};	
 		}
 		else if(Helper.Device == DeviceResolutionTypes.IPad || Helper.Device == DeviceResolutionTypes.Tabs){
-			str = new string[]{"DRoom00","DRoom01","DRoom02","DRoom03","DRoom04","DRoom05","DRoom10","DRoom11","DRoom12","DRoom13","DRoom14"};	
+			sheetNames = new string[]{"DRoom00","DRoom01","DRoom02","DRoom03","DRoom04","DRoom05","DRoom10","DRoom11","DRoom12","DRoom13","DRoom14"};	
 		}
-		for(int i=0; i < str.Length; i++){
+		for(int i=0; i < sheetNames.Length; i++){
 			// Only HD, HDPlus, NHD, IPad and Tabs assign arr. Any other device class keeps the
 			// previous sheet, or a null arr on the first pass.
 			if (Helper.Device == DeviceResolutionTypes.HD || Helper.Device == DeviceResolutionTypes.HDPlus) {
-				arr = Resources.LoadAll<Sprite> ("HD/HDNewTwo/DressingRoom/" + str[i]);
+				arr = Resources.LoadAll<Sprite> ("HD/HDNewTwo/DressingRoom/" + sheetNames[i]);
 			} else if (Helper.Device == DeviceResolutionTypes.NHD) {
-				arr = Resources.LoadAll<Sprite> ("NHD/DressingRoom/" + str[i]);
+				arr = Resources.LoadAll<Sprite> ("NHD/DressingRoom/" + sheetNames[i]);
 			}  else if(Helper.Device == DeviceResolutionTypes.IPad || Helper.Device == DeviceResolutionTypes.Tabs){
-				arr = Resources.LoadAll<Sprite> ("IPad/DressingRoom/" + str[i]);
+				arr = Resources.LoadAll<Sprite> ("IPad/DressingRoom/" + sheetNames[i]);
 			}
 
 			for (int j = 0; j < arr.Length; j++) {
