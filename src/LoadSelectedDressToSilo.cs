@@ -521,7 +521,7 @@ public class LoadSelectedDressToSilo : MonoBehaviour
 		DressItem[] dressItem = new DressItem[currentDress.dressItems.Length];
 		for(int i=0;i<currentDress.dressItems.Length;i++)
 		{
-			string detailname = this.item[i].transform.GetComponent<SpriteRenderer>().material.GetTexture("_DetailAlbedoMap").name;
+			string detailname = this.item[i].material.GetTexture("_DetailAlbedoMap").name;
 			Transform mask = this.item[i].transform.FindChild("mask");
 			// Children of mask are stored with blend true and those of swatch with blend false, so
 			// Select restores each into the same layer.
@@ -571,7 +571,7 @@ public class LoadSelectedDressToSilo : MonoBehaviour
 		DressItem[] dressItem = new DressItem[currentDress.dressItems.Length];
 		for(int i=0;i<currentDress.dressItems.Length;i++)
 		{
-			string detailname = this.item[i].transform.GetComponent<SpriteRenderer>().material.GetTexture("_DetailAlbedoMap").name;
+			string detailname = this.item[i].material.GetTexture("_DetailAlbedoMap").name;
 			Transform mask = this.item[i].transform.FindChild("mask");
 			List<Embelishments > emb = new List<Embelishments>(mask.childCount);
 			for(int j=0;j<mask.childCount;j++)
@@ -626,7 +626,7 @@ public class LoadSelectedDressToSilo : MonoBehaviour
 		DressItem[] dressItem = new DressItem[currentDress.dressItems.Length];
 		for(int i=0;i<currentDress.dressItems.Length;i++)
 		{
-			string detailname = this.item[i].transform.GetComponent<SpriteRenderer>().material.GetTexture("_DetailAlbedoMap").name;
+			string detailname = this.item[i].material.GetTexture("_DetailAlbedoMap").name;
 			Transform mask = this.item[i].transform.FindChild("mask");
 			List<Embelishments > emb = new List<Embelishments>(mask.childCount);
 			for(int j=0;j<mask.childCount;j++)
